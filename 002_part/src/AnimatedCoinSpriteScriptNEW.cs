@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using UnityScript.Lang;
+
+
+[Serializable]
+public class AnimatedCoinSpriteScriptNEW : MonoBehaviour
+{
+	public AudioClip Sound;
+	public int NbCoins = 1;
+	private Vector2[] TexOffset = new Vector2[]
+{
+new Vector2((float)0.8, (float)0.2), 
+new Vector2((float)0.8, (float)0.2), 
+new Vector2((float)0.8, (float)0.2), 
+new Vector2((float)0.8, (float)0.2), 
+new Vector2((float)0.8, (float)0.2), 
+new Vector2((float)0.8, (float)0.4), 
+new Vector2((float)0.4, (float)0.2), 
+new Vector2((float)0.2, (float)0.4), 
+new Vector2((float)0.6, (float)0.8), 
+new Vector2((float)0, (float)0), 
+new Vector2((float)0, (float)0.2), 
+new Vector2((float)0, (float)0.4)
+};
+	private float TimeElapsedScinceLastChange;
+	private int CurrentIndex;
+	private bool bExplosion;
+	private Transform Shadow;
+	private BoxCollider Coll;
+	public virtual  void Awake()
+	{
+		// Tilts the sprite 55 degrees about its local X axis so it faces the tilted camera.
+		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		Shadow = transform.Find("ShadowSprite");
+		Coll = (BoxCollider)GetComponent(typeof(BoxCollider));
+		// The collider is live only while the coin is on screen, so coins out of view can't be
+		// collected.
+		Coll.enabled = GetComponent<Renderer>().isVisible;
+	}
+	public virtual  void OnBecameVisible()
+	{
+		Coll.enabled = true;
+	}
+	public virtual  void OnBecameInvisible()
+	{
+		Coll.enabled = false;
+	}
+	public virtual  void OnTriggerEnter(Collider other)
+	{
+		AudioSource.PlayClipAtPoint(Sound,transform.position);
+		bExplosion = true;
+		TimeElapsedScinceLastChange = 0;
+		// Jumps to the first burst frame; the burst then runs 9, 10, 11 at 0.1 s each before the
+		// coin is hidden.
+		CurrentIndex = 9;
+		GetComponent<Renderer>().material.mainTextureOffset = TexOffset[CurrentIndex];
+		if (null != Shadow)
+		{
+			Shadow.gameObject.active = false;
+		}
+		// Collect runs once per trigger entry, so a second trigger before the object is
+		// deactivated would count the coins again.
+		CoinsManagerScript.GetInstance().Collect(NbCoins);
+	}
+	public virtual  void Update()
+	{
+		if (!GetComponent<Renderer>().isVisible)
+		{
+			// A burst that leaves the screen is cut short and the coin is hidden at once instead
+			// of finishing off screen.
+			if (bExplosion)
+			{
+				CurrentIndex = 0;
+				bExplosion = false;
+				transform.gameObject.SetActiveRecursively(false);
+			}
+			return;
+		}
+		if (!bExplosion)
+		{
+			CurrentIndex = CoinsManagerScript.GetInstance().GetCurrentCoinFrame();
+		}
+		else
+		{
+			TimeElapsedScinceLastChange += Time.deltaTime;
+			if (TimeElapsedScinceLastChange >= (float)0.1f)
+			{
+				TimeElapsedScinceLastChange = 0;
+				CurrentIndex++;
+				// Reaching the array length means the last burst frame has shown; index 0 is reset
+				// so reactivation starts clean.
+				if (CurrentIndex == ((Array)TexOffset).Length)
+				{
+					CurrentIndex = 0;
+					bExplosion = false;
+					transform.gameObject.SetActiveRecursively(false);
+				}
+			}
+		}
+		GetComponent<Renderer>().material.mainTextureOffset = TexOffset[CurrentIndex];
+	}
+	public virtual  void Main()
+	{
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using UnityScript.Lang;
+
+
+[Serializable]
+public class AnimatedSpriteOneShotScript : MonoBehaviour
+{
+	public Texture2D[] Sprites;
+	private float TimeElapsedScinceLastChange;
+	private int CurrentIndex;
+	private bool AnimOn;
+	public virtual  void Awake()
+	{
+		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		CurrentIndex = 0;
+		GetComponent<Renderer>().material.mainTexture = null;
+		// Hidden until StartAnim; Sprites must not be empty or StartAnim throws on index 0.
+		GetComponent<Renderer>().enabled = false;
+	}
+	public virtual  void StartAnim()
+	{
+		AnimOn = true;
+		CurrentIndex = 0;
+		GetComponent<Renderer>().enabled = true;
+		GetComponent<Renderer>().material.mainTexture = Sprites[CurrentIndex];
+	}
+	public virtual  void Update()
+	{
+		if (!AnimOn)
+		{
+			return;
+		}
+		TimeElapsedScinceLastChange += Time.deltaTime;
+		if (TimeElapsedScinceLastChange >= (float)0.1f)
+		{
+			TimeElapsedScinceLastChange = 0;
+			CurrentIndex++;
+			// After the last frame the renderer is cleared and hidden; with five sprites the run
+			// lasts about 0.5 s.
+			if (CurrentIndex == ((Array)Sprites).Length)
+			{
+				GetComponent<Renderer>().material.mainTexture = null;
+				GetComponent<Renderer>().enabled = false;
+				AnimOn = false;
+			}
+			else
+			{
+				GetComponent<Renderer>().material.mainTexture = Sprites[CurrentIndex];
+			}
+		}
+	}
+	public virtual  void Main()
+	{
+	}
+}

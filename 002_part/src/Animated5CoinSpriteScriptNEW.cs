@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript;
-using UnityScript.Lang;
 
 
 [Serializable]

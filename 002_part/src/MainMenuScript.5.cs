@@ -1,7 +1,6 @@
 using UnityEngine;
 using Prime31;
 
-[System.Serializable]
 public partial class MainMenuScript : MonoBehaviour {
 
 	public void OnGUI()

@@ -633,7 +633,7 @@ public class GUIInGameScript : MonoBehaviour
 			string LeaderBoardId;
 			if (MainMenuScript.IsWorldTour() || MainMenuScript.IsWorldTourReplay())
 			{
-				LeaderBoardId = "YOUR_WORLD_TOUR_LEADERBOARD_ID";
+				LeaderBoardId = LeaderBoardManagerScript.GetInstance().GetLeaderboardDataFromLevelName("WorldTourEvent").sLeaderboardName;
 			}
 			else
 			{
@@ -746,6 +746,13 @@ public class GUIInGameScript : MonoBehaviour
 	{
 		ControlSkierScr.OnContinue(false);
 		CloseDialog();		
+	}
+
+	// Sent by StoreManager to the race camera; the amounts are the menu's table.
+	public virtual void PurchasedProduct(int _productIndex)
+	{
+		MainMenuScript.CreditProduct(_productIndex);
+		GetComponent<AudioSource>().PlayOneShot(AwardedCoinsSound);
 	}
 	
 	//----------------------------------------------------------------------------------

@@ -24,6 +24,8 @@ public class InitScript : MonoBehaviour
 		QualitySettings.vSyncCount = 1;
 		QualitySettings.antiAliasing = 0;
 		AdsManager.GetInstance().Initialize();
+		GoogleIABEventListener.GetInstance();
+		PlayGameServicesEventListener.GetInstance();
 		StoreManager.GetInstance().Init();
 		// This load runs last, after the ads and store managers have been initialised.
 		Application.LoadLevel("GameNew");

@@ -1,0 +1,11 @@
+// Stand-in for the UnityScript runtime (UnityScript.Lang, not the real one): Array, a plain list of objects.
+namespace UnityScript.Lang
+{
+	public class Array : System.Collections.Generic.List<object>
+	{
+		public Array() { }
+		public Array(params object[] items) : base(items) { }
+		public int length => Count;
+		public void Push(object item) => Add(item);
+	}
+}

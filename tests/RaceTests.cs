@@ -167,7 +167,7 @@ public class RaceTests
 		Assert.Null(TestGame.Button("ShussActivateButtonGUIStyle"));
 		r.SetShussModeOn();		// once a race
 		Assert.Equal(4, PlayerPrefs.GetInt("Shuss"));
-		Assert.True(Until(() => !r.IsShussing(), 5));
+		Assert.True(Until(() => !r.IsShussing(), 8));
 	}
 
 	[Fact]

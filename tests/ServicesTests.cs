@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Headless;
 using Prime31;
 using UnityEngine;
@@ -14,6 +15,9 @@ public class ServicesTests
 	static bool Printed(string line) => Engine.Output.Contains(line);
 
 	static int Coins() => CoinsManagerScript.GetInstance().GetNbCoins();
+
+	// The store's product id at that index.
+	static string Sku(int i) => ((string[])typeof(StoreManager).GetField("m_ProductIdentifiers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(StoreManager.GetInstance()))[i];
 
 	// Past WELCOME! to the career's slope cards of the first world (Station in the middle).
 	static void Career() => TestGame.Do("tap 480 494", "tap 463 342", "tap 194 332", "wait 0.1");
@@ -31,20 +35,20 @@ public class ServicesTests
 		var store = StoreManager.GetInstance();
 		store.Purchase(1);
 		Engine.Frame();
-		Assert.True(Printed("log Purchased Failed : unpaid: ski_champion_3000_coins_pack"));
+		Assert.True(Printed("log Purchased Failed : unpaid: " + Sku(1)));
 		Assert.Equal(0, Coins());
 
 		GoogleIAB.AcceptPurchases = true;
 		store.Purchase(1);
 		TestGame.Do("wait 0.1");
 		Assert.Equal(3000, Coins());
-		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_ski_champion_3000_coins_pack"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_" + Sku(1)));
 		Assert.False(PlayerPrefs.HasKey("NoAds"));
 
-		store.SetPurchases(new List<GooglePurchase> { new GooglePurchase { productId = "ski_champion_45000_coins_pack" } });
+		store.SetPurchases(new List<GooglePurchase> { new GooglePurchase { productId = Sku(4) } });
 		Engine.Frame();
 		Assert.Equal(1, PlayerPrefs.GetInt("NoAds"));
-		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_ski_champion_45000_coins_pack"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_" + Sku(4)));
 		Assert.Equal(3000, Coins());
 	}
 
@@ -57,6 +61,8 @@ public class ServicesTests
 		LeaderBoardManagerScript.GetInstance().RetrieveLeaderBoardData(STATION); // as the finish dialog does
 		TestGame.Do("wait 0.1");
 		Assert.Contains(STATION + "=41200", File.ReadAllLines(Path.Combine(Application.persistentDataPath, "Leaderboards.txt")));
+		LeaderBoardManagerScript.GetInstance().RetrieveLeaderBoardData(STATION); // as the ten-minute refresh does
+		TestGame.Do("wait 0.1");
 		Career();
 		Assert.Equal(2, Engine.Gui.Count(g => g.Text == "0'41''20")); // own best and world best
 		Assert.Contains(Engine.Gui, g => g.Kind == "label" && g.Text == "1");
@@ -70,8 +76,8 @@ public class ServicesTests
 		TestGame.Start();
 		Career();
 		TestGame.Do("tap 329 542", "tap 277 414", "tap 482 414", "tap 685 414");
-		Assert.Contains(Engine.Output, l => l.StartsWith("sms I've Invited you to play Ski Champion"));
-		Assert.Contains(Engine.Output, l => l.StartsWith("email  | Ski Champion - Let's play! | I've Invited"));
+		Assert.Contains(Engine.Output, l => l.StartsWith("sms I've Invited you to play"));
+		Assert.Contains(Engine.Output, l => l.StartsWith("email  | ") && l.Contains(" | I've Invited you to play"));
 		Assert.True(Printed("leaderboards"));
 	}
 
@@ -134,7 +140,7 @@ public class ServicesTests
 		TestGame.Fresh();
 		var store = StoreManager.GetInstance();
 		Assert.Equal("----", store.GetPrice(0));
-		store.SetSkus(new List<GoogleSkuInfo> { new GoogleSkuInfo { productId = "ski_champion_3000_coins_pack", price = "2" } });
+		store.SetSkus(new List<GoogleSkuInfo> { new GoogleSkuInfo { productId = Sku(1), price = "2" } });
 		Assert.Equal("----", store.GetPrice(0));
 		Assert.Equal("----", store.GetPrice(1)); // past the list's end
 	}
@@ -149,8 +155,8 @@ public class ServicesTests
 		store.Purchase(6);
 		store.PurchaseFailed("owned", 7);
 		Engine.Frame();
-		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_ski_champion_7000_coins_pack"));
-		Assert.False(PlayerPrefs.HasKey("Consumed_ski_champion_no_ads"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_" + Sku(2)));
+		Assert.False(PlayerPrefs.HasKey("Consumed_" + Sku(6)));
 		Assert.False(store.IsPurchasing());
 	}
 

@@ -26,11 +26,11 @@ public class ControlSkierSCript : MonoBehaviour
 	[NonSerialized] private static string[] BONUS_TITLES = new string[] {"SUPER START", "TURBO", "SUPER PERFECT"};
 	[NonSerialized] private static string[] BONUS_TEXTS = new string[] {
 		"Switch SUPER START on under START: your champion bursts off the start line.",
-		"Push the TURBO button during the race: full speed for 5 seconds, once a race.",
+		"Push the TURBO button during the race: full speed for 8 seconds, once a race.",
 		"Switch SUPER PERFECT on under START: each perfect gate saves twice the time."};
 	private const float MISS_PENALTY = 2.0f;		// Seconds added for a missed gate
 	private const float PERFECT_BONUS = 0.5f;		// Seconds saved a perfect pass (twice with Super Perfect)
-	private const float SHUSS_TIME = 5.0f;
+	private const float SHUSS_TIME = 8.0f;			// As the menu's TURBO popup tells the player
 	private const float SPEED_SCALE = 0.25f;		// Slope units a second per unit of speed
 	private const float RACE_ZOOM = 5.0f;			// The camera's race framing (the countdown's last one)
 	private const float RACE_SHIFT = -15.2f;

@@ -15,7 +15,6 @@ public class PlayGameServicesEventListener
 		PlayGameServicesManager.signedInEvent += SignedIn;
 		PlayGameServicesManager.playerScoreLoadedEvent += PlayerScoreLoaded;
 		PlayGameServicesManager.scoresLoadedEvent += ScoresLoaded;
-		PlayGameServicesManager.scoreSubmittedEvent += ScoreSubmitted;
 	}
 
 	public static PlayGameServicesEventListener GetInstance()
@@ -45,11 +44,5 @@ public class PlayGameServicesEventListener
 	{
 		if(_scores.Count > 0)
 			LeaderBoardManagerScript.GetInstance().SetBestTime(_board, _scores[0] / 1000f);
-	}
-
-	// A submitted time brings the board's rank and best time anew.
-	public virtual void ScoreSubmitted(string _board)
-	{
-		LeaderBoardManagerScript.GetInstance().RetrieveLeaderBoardData(_board);
 	}
 }

@@ -46,7 +46,6 @@ namespace Prime31
 				boards[leaderboardId] = score;
 				File.WriteAllLines(BoardsPath(), boards.Select(b => b.Key + "=" + b.Value.ToString(CultureInfo.InvariantCulture)));
 			}
-			Engine.NextFrame(() => PlayGameServicesManager.RaiseSubmitted(leaderboardId));
 		}
 
 		/// <summary>The only player is first on every board where he has a score; rank 0 where he has none.</summary>
@@ -100,7 +99,6 @@ namespace Prime31
 		public static event Action<string, int, int> playerScoreLoadedEvent;
 		/// <summary>Board and its scores, best first.</summary>
 		public static event Action<string, List<int>> scoresLoadedEvent;
-		public static event Action<string> scoreSubmittedEvent;
 
 		static PlayGameServicesManager()
 		{
@@ -109,13 +107,11 @@ namespace Prime31
 				signedInEvent = null;
 				playerScoreLoadedEvent = null;
 				scoresLoadedEvent = null;
-				scoreSubmittedEvent = null;
 			};
 		}
 
 		internal static void RaiseSignedIn() => signedInEvent?.Invoke();
 		internal static void RaisePlayerScore(string leaderboardId, int rank, int score) => playerScoreLoadedEvent?.Invoke(leaderboardId, rank, score);
 		internal static void RaiseScores(string leaderboardId, List<int> scores) => scoresLoadedEvent?.Invoke(leaderboardId, scores);
-		internal static void RaiseSubmitted(string leaderboardId) => scoreSubmittedEvent?.Invoke(leaderboardId);
 	}
 }

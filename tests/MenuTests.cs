@@ -79,7 +79,7 @@ public class MenuTests
 		Assert.True(TestGame.Shows("BigLockTexture"));
 		TestGame.Do("key left", "key left");
 		Assert.Equal("STATION", Centre());
-		TestGame.Do("swipe -210", "wait 0.5"); // a drag that slides on by itself
+		TestGame.Do("swipe -200", "wait 0.5"); // a drag that slides on by itself
 		Assert.Equal("DOUBLE GATE", Centre());
 	}
 

@@ -148,7 +148,7 @@ public partial class MainMenuScript : MonoBehaviour
 					if(m_nScrollShift < 0)
 					{
 						m_nScrollShift -= Time.deltaTime * 1500;
-						if(m_nScrollShift < -400)
+						if(m_nScrollShift <= -400)
 						{
 							m_bAutoScroll = false;
 							m_nCurrentSlope++;
@@ -161,7 +161,7 @@ public partial class MainMenuScript : MonoBehaviour
 					else if(m_nScrollShift > 0)
 					{
 						m_nScrollShift += Time.deltaTime * 1500;
-						if(m_nScrollShift > 400)
+						if(m_nScrollShift >= 400)
 						{
 							m_bAutoScroll = false;
 							m_nCurrentSlope--;

@@ -79,7 +79,6 @@ namespace Headless
 			next = new List<Action>();
 			acts.ForEach(a => a());
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			var objs = all.ToArray();
 			foreach (var m in Scripts(objs))
 				Begin(m);
@@ -114,7 +113,6 @@ namespace Headless
 			Gui = new List<GuiItem>();
 			Time.timeScale = 1;
 			Time.time = 0;
-			Time.frameCount = 0;
 			Application.level = "";
 			Network.Disconnect();
 			UnityEngine.Random.rng = new System.Random(1);

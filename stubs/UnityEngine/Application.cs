@@ -39,7 +39,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float deltaTime => FrameLength * timeScale;
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Screen
@@ -57,7 +56,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Print("log " + message);
-		public static void LogWarning(object message) => Log(message);
 		public static void LogError(object message) => Log(message);
 	}
 }

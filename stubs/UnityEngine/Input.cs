@@ -7,9 +7,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public TouchPhase phase;
-		public Vector2 position, deltaPosition;
+		public Vector2 deltaPosition;
 	}
 
 	public static class Input
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(string name) => keys.Contains(name);
 		public static int touchCount => now.Count;
 		public static Touch[] touches => now.ToArray();
-		public static Touch GetTouch(int index) => now[index];
 		public static Vector3 acceleration => new Vector3(tilt, 0, 0);
 
 		/// <summary>The host's input for the frame that starts.</summary>

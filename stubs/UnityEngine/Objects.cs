@@ -50,7 +50,6 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type t) =>
 			Engine.all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).Where(t.IsInstanceOfType).ToArray();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object
@@ -70,7 +69,6 @@ namespace UnityEngine
 			Engine.all.Add(this);
 		}
 
-		public bool activeSelf => self;
 		public bool activeInHierarchy => !dead && self && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		/// <summary>Get: active in the hierarchy; set: SetActive.</summary>
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -103,7 +101,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 
 		public void SendMessage(string method) => Engine.Send(this, method, null, false, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, object value) => Engine.Send(this, method, value, true, SendMessageOptions.RequireReceiver);
@@ -112,7 +109,6 @@ namespace UnityEngine
 
 		/// <summary>The first active object of that name.</summary>
 		public static GameObject Find(string name) => Engine.all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		public static GameObject FindWithTag(string tag) => Engine.all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 	}
 
 	public class Component : Object
@@ -137,17 +133,15 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public static void print(object message) => Debug.Log(message);
 	}
 
-	/// <summary>Position and rotation relative to the parent (no scale in the maths; localScale is only kept).</summary>
+	/// <summary>Position and rotation relative to the parent (no scale).</summary>
 	public sealed class Transform : Component
 	{
 		Transform par;
 		internal readonly List<Transform> kids = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Vector3 position
 		{
@@ -171,16 +165,8 @@ namespace UnityEngine
 			par = p;
 			p?.kids.Add(this);
 		}
-		public Transform root => par is null ? this : par.root;
-		public int childCount => kids.Count;
-		public Transform GetChild(int i) => kids[i];
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, Vector3.one);
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
-		public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-		public void Translate(Vector3 d) => position += d;
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			var q = Quaternion.AngleAxis(angle, axis);

@@ -1,7 +1,7 @@
 using System;
 using Headless;
 
-/// <summary>Unity's and the phone's part: builds the scenes, loads Init, then runs the typed commands.</summary>
+/// <summary>Unity's and the phone's part: builds the scenes, loads Init, runs the typed commands, then saves PlayerPrefs as the player does at quit.</summary>
 public static class Program
 {
 	public static void Main()
@@ -12,5 +12,6 @@ public static class Program
 		while ((line = Console.ReadLine()) != null && Commands.Execute(line))
 		{
 		}
+		UnityEngine.PlayerPrefs.Save();
 	}
 }

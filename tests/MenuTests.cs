@@ -61,7 +61,10 @@ public class MenuTests
 		var music = TestGame.Script<AudioSource>("Main Camera");
 		Assert.True(music.isPlaying);
 		Assert.Equal(1f, music.volume);
-		Load(); // WELCOME! only once
+		TestGame.Relaunch(); // nothing saved the OK yet
+		TestGame.Launch("wait 5", "tap 480 494"); // the program saves as the input ends
+		TestGame.Relaunch();
+		TestGame.Launch("wait 5"); // WELCOME! only once
 		Assert.Equal(4, Engine.Gui.Count(g => g.Kind == "button"));
 	}
 
@@ -81,6 +84,8 @@ public class MenuTests
 		Assert.Equal("STATION", Centre());
 		TestGame.Do("swipe -200", "wait 0.5"); // a drag that slides on by itself
 		Assert.Equal("DOUBLE GATE", Centre());
+		TestGame.Do("swipe 400", "tap 480 187", "wait 0.8"); // a long drag back, then the centred card
+		Assert.Equal("Station", Application.loadedLevelName);
 	}
 
 	[Fact]

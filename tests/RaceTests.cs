@@ -51,7 +51,13 @@ public class RaceTests
 	[Fact]
 	public void RaceToTheFinishSavesTimeMedalAndBest() // job 4
 	{
-		var r = Race("Station");
+		TestGame.Start();
+		TestGame.Do("tap 480 494", "tap 463 342", "tap 194 332", "wait 0.1", "tap 480 187", "wait 0.4"); // the centred card
+		Assert.Contains(Engine.Gui, g => g.Text.StartsWith("PRO TIP: "));
+		Assert.True(TestGame.Shows("LoadingTexturesArray[0]") && Application.loadedLevelName == "GameNew");
+		Assert.True(Until(() => Application.loadedLevelName == "Station", 0.5f));
+		Engine.Frame();
+		var r = Rider;
 		Assert.True(r.IsPlayerReady());
 		Start();
 		Assert.Equal(eSkierState.eInStartGate, State);

@@ -26,8 +26,13 @@ public class StartTests
 	{
 		TestGame.Fresh();
 		Engine.LoadScene("BackToMain");
-		Engine.Frame();
-		Assert.True(TestGame.Shows("LoadingTexturesArray[0]"));
+		Engine.Run(0.1f);
+		string spinner = Engine.Gui[1].Text;
+		Engine.Run(0.1f);
+		Assert.Equal("BackToMain", Application.loadedLevelName);
+		Assert.StartsWith("LoadingTexturesArray[", Engine.Gui[1].Text);
+		Assert.NotEqual(spinner, Engine.Gui[1].Text);
+		Engine.Run(0.4f);
 		Assert.Equal("GameNew", Application.loadedLevelName);
 	}
 

@@ -13,8 +13,19 @@ public static class TestGame
 	static Dictionary<FieldInfo, object> statics;
 	static string folder;
 
-	/// <summary>New empty data folder, the game's statics as they were before any test, the engine reset.</summary>
+	/// <summary>New empty data folder, then Relaunch.</summary>
 	public static void Fresh()
+	{
+		if (folder != null)
+			try { Directory.Delete(folder, true); } catch (IOException) { }
+		folder = Path.Combine(Path.GetTempPath(), "slalom-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+		Relaunch();
+	}
+
+	/// <summary>As a new start of the program on the same data folder: the game's statics as they were before any test, the engine reset.</summary>
+	public static void Relaunch()
 	{
 		// Every static of the game (singleton Instance fields, menu rooms...) goes back to its first value.
 		if (statics == null)
@@ -24,11 +35,6 @@ public static class TestGame
 		else
 			foreach (var s in statics)
 				s.Key.SetValue(null, Copy(s.Value));
-		if (folder != null)
-			try { Directory.Delete(folder, true); } catch (IOException) { }
-		folder = Path.Combine(Path.GetTempPath(), "slalom-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
 		Engine.Reset();
 		Scenes.Register();
 	}
@@ -51,6 +57,13 @@ public static class TestGame
 		Fresh();
 		Engine.LoadScene(level);
 		Engine.Frame();
+	}
+
+	/// <summary>The example program run with these typed lines as its input, to their end.</summary>
+	public static void Launch(params string[] lines)
+	{
+		Console.SetIn(new StringReader(string.Join("\n", lines)));
+		Program.Main();
 	}
 
 	public static void Do(params string[] commands)

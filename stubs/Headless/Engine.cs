@@ -25,9 +25,13 @@ namespace Headless
 		/// <summary>What the last OnGUI pass drew, in order.</summary>
 		public static List<GuiItem> Gui = new List<GuiItem>();
 		public static event Action Resetting;
+		/// <summary>How long an async scene load takes, in seconds of frames, while the current scene goes on.</summary>
+		public const float AsyncLoadTime = 0.5f;
 
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal static string load;
+		static string loadAsync;
+		static float loadAsyncLeft;
 		static bool building;
 		static List<Action> next = new List<Action>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
@@ -39,7 +43,13 @@ namespace Headless
 		}
 
 		public static void NextFrame(Action a) => next.Add(a);
-		public static void Tap(float x, float y) => Input.nextTap = new Vector2(x, y);
+		/// <summary>A tap is also a touch, as on a phone: it begins in the next frame and ends in the one after.</summary>
+		public static void Tap(float x, float y)
+		{
+			Input.nextTap = new Vector2(x, y);
+			Touch(TouchPhase.Began, Vector2.zero);
+			NextFrame(() => Touch(TouchPhase.Ended, Vector2.zero));
+		}
 		public static void KeyUp(string name) => Input.nextKeys.Add(name);
 		public static void Touch(TouchPhase phase, Vector2 delta) => Input.next.Add(new UnityEngine.Touch { phase = phase, deltaPosition = delta });
 		public static void Tilt(float x) => Input.tilt = x;
@@ -65,13 +75,21 @@ namespace Headless
 			Visibility();
 		}
 
+		/// <summary>Starts loading the scene; it replaces the current one after AsyncLoadTime.</summary>
+		internal static void LoadAsync(string name)
+		{
+			loadAsync = name;
+			loadAsyncLeft = AsyncLoadTime;
+		}
+
 		public static void Run(float seconds)
 		{
 			for (int i = (int)Math.Round(seconds * 60); i > 0; i--)
 				Frame();
 		}
 
-		/// <summary>Input, queued actions, Start, Update, animation clocks, trigger contacts, visibility, one OnGUI pass, pending scene load.</summary>
+		/// <summary>Input, queued actions, Start, Update, animation clocks, trigger contacts, visibility, one OnGUI pass, pending scene load
+		/// (an async one once its load time has run).</summary>
 		public static void Frame()
 		{
 			Input.Begin();
@@ -95,6 +113,8 @@ namespace Headless
 				if (m.started && Live(m))
 					Call(m, "OnGUI");
 			Input.End();
+			if (load == null && loadAsync != null && (loadAsyncLeft -= Time.FrameLength) <= 0)
+				load = loadAsync;
 			if (load != null)
 			{
 				var n = load;
@@ -130,7 +150,7 @@ namespace Headless
 			foreach (var g in all.ToArray())
 				UnityEngine.Object.Destroy(g);
 			all.Clear();
-			load = null;
+			load = loadAsync = null;
 			BoxCollider.Clear();
 		}
 

@@ -29,7 +29,8 @@ namespace UnityEngine
 		}
 		/// <summary>Replaces the scene at the end of the current frame.</summary>
 		public static void LoadLevel(string name) => Engine.load = name;
-		public static void LoadLevelAsync(string name) => Engine.load = name;
+		/// <summary>Loads in the background: the current scene runs on until Engine.AsyncLoadTime has passed.</summary>
+		public static void LoadLevelAsync(string name) => Engine.LoadAsync(name);
 		public static void OpenURL(string url) => Engine.Print("url " + url);
 	}
 

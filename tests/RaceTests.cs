@@ -212,6 +212,11 @@ public class RaceTests
 		TestGame.Tap("RESTART");
 		Assert.True(r.IsPlayerReady());
 		Engine.Frame();
+		Start();
+		Gifts();
+		Assert.Equal(best, r.GetAdjustedRaceTime(), 3);		// the same run again: boosts and super boost back
+		TestGame.Tap("RESTART");
+		Engine.Frame();
 		r.SetSpeedTableValue(0, 70);		// a slower run this time
 		Start();
 		var ghost = GameObject.Find("GhostSkier").transform;

@@ -50,6 +50,11 @@ public class ServicesTests
 		Assert.Equal(1, PlayerPrefs.GetInt("NoAds"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Consumed_" + Sku(4)));
 		Assert.Equal(3000, Coins());
+
+		TestGame.Do("tap 480 494", "tap 463 342", "tap 43 44", "tap 278 98", "wait 0.1"); // the newsletter's free coins, once
+		Assert.Contains(Engine.Output, l => l.StartsWith("email subscribe@studio.example | "));
+		Assert.Contains("int Coins=3200", File.ReadAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt")));
+		Assert.False(TestGame.Shows("NewsLetterTexture"));
 	}
 
 	[Fact]

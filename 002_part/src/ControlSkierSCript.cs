@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -58,6 +59,7 @@ public class ControlSkierSCript : MonoBehaviour
 	private Animation Anim;
 	private GateScript[] Gates;
 	private CoinPackScript[] CoinPacks;
+	private List<GameObject> Pickups;		// Boosts and super boosts with their shades: a burst switches them off
 	private Vector3 StartPos;
 	private Vector3 RayFrom;
 	private Vector3 RayTo;
@@ -108,6 +110,9 @@ public class ControlSkierSCript : MonoBehaviour
 		Anim = GetComponent<Animation>();
 		Gates = FindObjectsOfType<GateScript>();
 		CoinPacks = FindObjectsOfType<CoinPackScript>();
+		Pickups = new List<GameObject>();
+		KeepPickups(FindObjectsOfType<AnimatedBoostSpriteScriptNEW>());
+		KeepPickups(FindObjectsOfType<AnimatedSuperBoostScript>());
 		StartPos = transform.position;
 
 		// The rider's skills
@@ -130,6 +135,17 @@ public class ControlSkierSCript : MonoBehaviour
 			GameObject.Find("Coins5PS").GetComponent<ParticleSystem>(), GameObject.Find("Coins10PS").GetComponent<ParticleSystem>());
 		GhostManagerScript.GetInstance().GhostInit();
 		NewRun();
+	}
+
+	private void KeepPickups(MonoBehaviour[] boosts)
+	{
+		foreach (MonoBehaviour boost in boosts)
+		{
+			Pickups.Add(boost.gameObject);
+			Transform shade = boost.transform.parent.Find("BoostShade");
+			if (shade != null)
+				Pickups.Add(shade.gameObject);
+		}
 	}
 
 	// The rider at the start line, every race value cleared
@@ -156,6 +172,8 @@ public class ControlSkierSCript : MonoBehaviour
 			gate.Reset();
 		foreach (CoinPackScript pack in CoinPacks)
 			pack.Init();
+		foreach (GameObject pickup in Pickups)
+			pickup.active = true;
 		if (_bRestoreCamera)
 		{
 			CamScr.RestoreSmooth();

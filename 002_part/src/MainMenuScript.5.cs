@@ -1384,6 +1384,7 @@ public partial class MainMenuScript : MonoBehaviour {
 					GetComponent<AudioSource>().PlayOneShot(TocSound);
 					
 					EtceteraAndroid.showEmailComposer("subscribe@studio.example", "Subscribe to newsletter", "Hi Caltarix! Please add my email address to your list and send me news about your games. Thanks!", true);
+					CoinsManagerScript.GetInstance().AddCoins(200);
 					PlayerPrefs.SetInt("GotMLFreeCoins", 1);
 					
 					PlayerPrefs.Save();

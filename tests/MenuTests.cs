@@ -84,7 +84,7 @@ public class MenuTests
 		Assert.Equal("STATION", Centre());
 		TestGame.Do("swipe -200", "wait 0.5"); // a drag that slides on by itself
 		Assert.Equal("DOUBLE GATE", Centre());
-		TestGame.Do("swipe 400", "tap 480 187", "wait 0.8"); // a long drag back, then the centred card
+		TestGame.Do("swipe 400", "tap 480 187", "wait 1.1"); // a long drag back, then the centred card: 0.5 s press, 0.5 s load
 		Assert.Equal("Station", Application.loadedLevelName);
 	}
 

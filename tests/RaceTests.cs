@@ -52,7 +52,7 @@ public class RaceTests
 	public void RaceToTheFinishSavesTimeMedalAndBest() // job 4
 	{
 		TestGame.Start();
-		TestGame.Do("tap 480 494", "tap 463 342", "tap 194 332", "wait 0.1", "tap 480 187", "wait 0.4"); // the centred card
+		TestGame.Do("tap 480 494", "tap 463 342", "tap 194 332", "wait 0.1", "tap 480 187", "wait 0.6"); // the centred card: 0.5 s press
 		Assert.Contains(Engine.Gui, g => g.Text.StartsWith("PRO TIP: "));
 		Assert.True(TestGame.Shows("LoadingTexturesArray[0]") && Application.loadedLevelName == "GameNew");
 		Assert.True(Until(() => Application.loadedLevelName == "Station", 0.5f));

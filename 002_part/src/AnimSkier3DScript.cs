@@ -239,9 +239,10 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 			}
 
 			case eSkierState.eStart:
-				// The race starts once the start clip ends. The buffer is reset so the first
+				// The race starts once the start clip ends (ClampForever clips hold their last frame
+				// and never stop playing, so the clip's time tells). The buffer is reset so the first
 				// frames don't average angles from before the start.
-				if (!GetComponent<Animation>().IsPlaying("start"))
+				if (GetComponent<Animation>()["start"].time >= GetComponent<Animation>()["start"].length)
 				{
 					scr.SkierStart();
 
@@ -261,7 +262,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				// After the win clip, a world tour run gets gifts only if AwardGifts returns true.
 				// A non-replay run gets gifts only if a medal was beaten. A replay always
 				// finishes.
-				if (!GetComponent<Animation>().IsPlaying("win"))
+				if (GetComponent<Animation>()["win"].time >= GetComponent<Animation>()["win"].length)
 				{
 					if (MainMenuScript.IsWorldTour())
 					{
@@ -303,7 +304,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				break;
 
 			case eSkierState.eFail:
-				if (!GetComponent<Animation>().IsPlaying("fail"))
+				if (GetComponent<Animation>()["fail"].time >= GetComponent<Animation>()["fail"].length)
 				{
 					scr.SetState(eSkierState.eFinish);
 					SnowPSLeft.Stop();
@@ -329,7 +330,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 			case eSkierState.eFall:
 				SnowPSLeft.Stop();
 				SnowPSRight.Stop();
-				if (!GetComponent<Animation>().IsPlaying("fall"))
+				if (GetComponent<Animation>()["fall"].time >= GetComponent<Animation>()["fall"].length)
 					scr.SetState(eSkierState.eIdle);
 
 				break;

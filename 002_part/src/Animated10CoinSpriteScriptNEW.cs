@@ -48,6 +48,8 @@ new Vector2((float)0, (float)0.4)
 	}
 	public virtual  void OnTriggerEnter(Collider other)
 	{
+		// A coin already bursting was collected.
+		if (bExplosion) return;
 		AudioSource.PlayClipAtPoint(Sound,transform.position);
 		bExplosion = true;
 		TimeElapsedScinceLastChange = 0;
@@ -59,8 +61,7 @@ new Vector2((float)0, (float)0.4)
 		{
 			Shadow.gameObject.active = false;
 		}
-		// Collect runs once per trigger entry, so a second trigger before the object is
-		// deactivated would count the coins again.
+		// Collect runs once per pickup: a second trigger during the burst returns above.
 		CoinsManagerScript.GetInstance().Collect(NbCoins);
 	}
 	public virtual  void Update()

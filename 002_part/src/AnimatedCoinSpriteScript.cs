@@ -21,6 +21,8 @@ public class AnimatedCoinSpriteScript : MonoBehaviour
 	}
 	public virtual  void OnTriggerEnter(Collider other)
 	{
+		// A coin already bursting was collected.
+		if (bExplosion) return;
 		AudioSource.PlayClipAtPoint(Sound,transform.position);
 		bExplosion = true;
 		TimeElapsedScinceLastChange = 0;

@@ -358,7 +358,7 @@ public class GUIInGameScript : MonoBehaviour
 			else if (m_fTimeElapsedSinceMissAnimStarted < 1.0f)
 			{
 				// From 0.8 sec : fade out
-				m_fMissTexOpacity = 1 - ((m_fTimeElapsedSinceMissAnimStarted - 0.8f)/ 0.1f);
+				m_fMissTexOpacity = 1 - ((m_fTimeElapsedSinceMissAnimStarted - 0.8f)/ 0.2f);
 			}
 			else if (m_fTimeElapsedSinceMissAnimStarted > 1.0f)
 			{
@@ -398,7 +398,6 @@ public class GUIInGameScript : MonoBehaviour
 						// keeps its previous value.
 						if (MedalMat > 0)
 						{
-							ControlSkierScr.PlayNewMedalSound();
 							ControlSkierScr.PlayNewMedalSound();
 							// The start frame of the block for this medal; see the stop test in
 							// the eActive branch.
@@ -1529,6 +1528,7 @@ public class GUIInGameScript : MonoBehaviour
 						minutes = Mathf.FloorToInt (totalSeconds/60);
 						seconds = totalSeconds%60;
 						hundreds = (int)(Mathf.Round((ControlSkierScr.GetRaceTime()-m_fBonusTime)*100) - (totalSeconds*100));
+						if (hundreds == 100) hundreds = 99;
 						
 						// Green while the bonus is still being subtracted, gold once the time is
 						// final.

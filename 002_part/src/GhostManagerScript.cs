@@ -208,7 +208,7 @@ public class GhostManagerScript
     public void SaveGhost()
     {
         FileStream daFileStream = File.Create(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat");
-        BinaryWriter daBinaryWriter = new BinaryWriter(daFileStream);
+        using BinaryWriter daBinaryWriter = new BinaryWriter(daFileStream);  // closed too when a write throws
 
         // The recorded run becomes the replay at once, so the new ghost is used without reloading.
         GhostReplayArray.Clear();
@@ -242,21 +242,30 @@ public class GhostManagerScript
         {
             FileStream daFileStream = File.Open(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat",
                                                 FileMode.Open);
-            BinaryReader daBinaryReader = new BinaryReader(daFileStream);
-            int nNbKeys = daBinaryReader.ReadInt32();
-            // Sets the model to show; ActivateGhostModel applies it on the next GhostReset.
-            m_CurrentGhostType = daBinaryReader.ReadInt32();
-
-            for (int i = 0; i < nNbKeys; i++)
+            using BinaryReader daBinaryReader = new BinaryReader(daFileStream);  // closed too when a read throws
+            try
             {
-                GhostKey key = new GhostKey();
-                key.m_raceTime = daBinaryReader.ReadSingle();
-                key.m_animType = daBinaryReader.ReadInt32();
-                key.m_animTime = daBinaryReader.ReadSingle();
-                key.m_posx = daBinaryReader.ReadSingle();
-                key.m_posy = daBinaryReader.ReadSingle();
-                key.m_posz = daBinaryReader.ReadSingle();
-                GhostReplayArray.Add(key);
+                int nNbKeys = daBinaryReader.ReadInt32();
+                // Sets the model to show; ActivateGhostModel applies it on the next GhostReset.
+                m_CurrentGhostType = daBinaryReader.ReadInt32();
+
+                for (int i = 0; i < nNbKeys; i++)
+                {
+                    GhostKey key = new GhostKey();
+                    key.m_raceTime = daBinaryReader.ReadSingle();
+                    key.m_animType = daBinaryReader.ReadInt32();
+                    key.m_animTime = daBinaryReader.ReadSingle();
+                    key.m_posx = daBinaryReader.ReadSingle();
+                    key.m_posy = daBinaryReader.ReadSingle();
+                    key.m_posz = daBinaryReader.ReadSingle();
+                    GhostReplayArray.Add(key);
+                }
+            }
+            catch (EndOfStreamException)
+            {
+                // A file cut short, as a failed save leaves it, holds no ghost
+                GhostReplayArray.Clear();
+                return false;
             }
 
             daBinaryReader.Close();

@@ -24,10 +24,9 @@ public partial class MainMenuScript : MonoBehaviour
 			m_fSlopeSelectionBtnAnimTimeElapsed += Time.deltaTime;
 			if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.25f)
 			{
-				// This condition is always true inside this branch, because the elapsed time here
-				// is at least 0.25 and any value in (0.25, 0.5) also satisfies one side, so line
-				// 37 never runs and loading starts on the first frame at or past 0.25 s.
-				if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f || m_fSlopeSelectionBtnAnimTimeElapsed <= 0.25f)
+				// The elapsed time here is at least 0.25, so the card grows back until 0.5 s and
+				// loading starts on the first frame at or past 0.5 s.
+				if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f || m_fSlopeSelectionBtnAnimTimeElapsed < 0.25f)
 				{
 					m_bSlopeSelectionBtnAnim = false;
 					m_bLoading = true;

@@ -48,13 +48,13 @@ namespace UnityEngine
 		}
 		public void Sample() { }
 
-		/// <summary>Playing clips advance by speed x deltaTime and stop on reaching their length.</summary>
+		/// <summary>Playing clips advance by speed x deltaTime and stop on reaching their length, but for ClampForever ones, which play on.</summary>
 		internal void Tick()
 		{
 			foreach (var s in states.Values.Where(s => s.enabled))
 			{
 				s.time += s.speed * Time.deltaTime;
-				if (s.speed > 0 && s.time >= s.length)
+				if (s.speed > 0 && s.time >= s.length && s.wrapMode != WrapMode.ClampForever)
 					s.enabled = false;
 			}
 		}

@@ -24,9 +24,8 @@ public partial class MainMenuScript : MonoBehaviour
 			m_fSlopeSelectionBtnAnimTimeElapsed += Time.deltaTime;
 			if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.25f)
 			{
-				// The elapsed time here is at least 0.25, so the card grows back until 0.5 s and
-				// loading starts on the first frame at or past 0.5 s.
-				if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f || m_fSlopeSelectionBtnAnimTimeElapsed < 0.25f)
+				// The card grows back until 0.5 s; loading starts on the first frame at or past it.
+				if (m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f)
 				{
 					m_bSlopeSelectionBtnAnim = false;
 					m_bLoading = true;

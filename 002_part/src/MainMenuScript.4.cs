@@ -15,7 +15,7 @@ public partial class MainMenuScript : MonoBehaviour {
 			// 0.25 s and grows back over the next 0.25 s. At 0.1 s the ratio drops by 0.08. Once
 			// 0.5 s has passed, the flag is cleared and the async level load starts, so the load
 			// runs only once per click.
-			if (!(m_fSlopeSelectionBtnAnimTimeElapsed >= 0.25f)) _ratio -= m_fSlopeSelectionBtnAnimTimeElapsed / 0.25f * 0.2f; else if (!(m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f) && !(m_fSlopeSelectionBtnAnimTimeElapsed < 0.25f)) _ratio -= (1f - (m_fSlopeSelectionBtnAnimTimeElapsed - 0.25f) / 0.25f) * 0.2f; else {
+			if (!(m_fSlopeSelectionBtnAnimTimeElapsed >= 0.25f)) _ratio -= m_fSlopeSelectionBtnAnimTimeElapsed / 0.25f * 0.2f; else if (!(m_fSlopeSelectionBtnAnimTimeElapsed >= 0.5f)) _ratio -= (1f - (m_fSlopeSelectionBtnAnimTimeElapsed - 0.25f) / 0.25f) * 0.2f; else {
 				m_bSlopeSelectionBtnAnim = false;
 				m_bLoading = true;
 				m_nLoadingCurrentFrame = 1;

@@ -5,7 +5,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 11, 13, 14, 17, 18 and 19 through the menu scene, then the menu's progression and pack rules.</summary>
+/// <summary>The menu scene: title, career, riders, world tour, replay, options, progression and offers, then the menu's progression and pack rules.</summary>
 public class MenuTests
 {
 	static int Coins() => CoinsManagerScript.GetInstance().GetNbCoins();
@@ -46,7 +46,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TitleThenWelcomeThenTheFourButtons() // job 2
+	public void TitleThenWelcomeThenTheFourButtons()
 	{
 		TestGame.Fresh();
 		Engine.LoadScene("Init");
@@ -69,7 +69,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void CareerWorldsLocksAndTheSlopeCarousel() // job 3
+	public void CareerWorldsLocksAndTheSlopeCarousel()
 	{
 		TestGame.Start();
 		TestGame.Do("tap 480 494", "tap 463 342", "wait 0.1");
@@ -89,7 +89,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void RidersRoomBuysRiderSkinAndSkillThenSendsToTheShop() // job 11
+	public void RidersRoomBuysRiderSkinAndSkillThenSendsToTheShop()
 	{
 		TestGame.Start();
 		CoinsManagerScript.GetInstance().AddCoins(2500);
@@ -106,7 +106,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void WorldTourShowsTheEventAndItsPoints() // job 13
+	public void WorldTourShowsTheEventAndItsPoints()
 	{
 		WorldTourPlayer();
 		WorldTourManagerScript.GetInstance().SetEventTime(55f); // (90 - 55) / 70 x 1000 points, x 3
@@ -120,7 +120,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ReplayListsPastEventsAndUnlocksOneFor1000Coins() // job 14
+	public void ReplayListsPastEventsAndUnlocksOneFor1000Coins()
 	{
 		WorldTourPlayer("VisitedWT", "ReplayDLGShown");
 		CoinsManagerScript.GetInstance().AddCoins(1000);
@@ -136,7 +136,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void OptionsSaveTheSoundAndShowCredits() // job 17
+	public void OptionsSaveTheSoundAndShowCredits()
 	{
 		TestGame.Start();
 		TestGame.Do("tap 480 494", "tap 915 44", "wait 0.6", "tap 480 147", "tap 317 348");
@@ -151,7 +151,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AllBronzeInWorldOneOpensWorldTwoAndTheWorldTour() // job 18
+	public void AllBronzeInWorldOneOpensWorldTwoAndTheWorldTour()
 	{
 		Medals(1, 1, 1, 1, 1, 1, 1);
 		Assert.False(TestGame.Shows("BigLockTexture")); // world tour button
@@ -204,7 +204,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MoreAppsOfferAfterTheVideoOfferAndLikeAskAfterTenSlopes() // job 19
+	public void MoreAppsOfferAfterTheVideoOfferAndLikeAskAfterTenSlopes()
 	{
 		TestGame.Start();
 		AdsManager.GetInstance().DismissRewardedVideo(); // a video offer was declined: the next one waits

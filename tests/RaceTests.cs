@@ -5,7 +5,7 @@ using Headless;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 to 10 on the example's slope scene (gates down x = 0), then the rules of the race.</summary>
+/// <summary>Races on the example's slope scene (gates down x = 0): finish, gifts, crash, pause, bonuses, pickups and ghost, then the rules of the race.</summary>
 public class RaceTests
 {
 	static ControlSkierSCript Rider => PlayerManagerScript.GetInstance().GetScript();
@@ -49,7 +49,7 @@ public class RaceTests
 	static void Move(string name, float x, float y) => GameObject.Find(name).transform.position = new Vector3(x, y, 0);
 
 	[Fact]
-	public void RaceToTheFinishSavesTimeMedalAndBest() // job 4
+	public void RaceToTheFinishSavesTimeMedalAndBest()
 	{
 		TestGame.Start();
 		TestGame.Do("tap 480 494", "tap 463 342", "tap 194 332", "wait 0.1", "tap 480 187", "wait 0.6"); // the centred card: 0.5 s press
@@ -81,7 +81,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void NewMedalsGiveOneGiftEach() // job 5
+	public void NewMedalsGiveOneGiftEach()
 	{
 		var r = Race("Station", ("Station Medal", 1));
 		r.SetSpeedTableValue(0, 125);		// the tuning slider: a faster straight line
@@ -93,7 +93,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void CrashOffersContinueOncePerRace() // job 6
+	public void CrashOffersContinueOncePerRace()
 	{
 		var r = Race("Station", ("Coins", 300));
 		Move("Rock", 0, -60);
@@ -125,7 +125,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void PauseDialogResumesOrRestarts() // job 7
+	public void PauseDialogResumesOrRestarts()
 	{
 		var r = Race("Station");
 		Start();
@@ -144,7 +144,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void BonusesAreExplainedBoughtSwitchedAndSpent() // job 8
+	public void BonusesAreExplainedBoughtSwitchedAndSpent()
 	{
 		var r = Race("Station", ("Coins", 1000), ("SuperStartUnlocked", 1), ("PerfectPlusUnlocked", 1), ("ShussUnlocked", 1), ("ShussDlgShown", 1));
 		Assert.True(Until(() => TestGame.Shows("SUPER START") && TestGame.Button("OK") != null, 1));
@@ -177,7 +177,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void CoinsBoostsAndRampsOnTheLine() // job 9
+	public void CoinsBoostsAndRampsOnTheLine()
 	{
 		var r = Race("Station");
 		Move("SideRamp", 0, -40);
@@ -202,7 +202,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void BestRunIsSavedAsGhostAndReplayed() // job 10
+	public void BestRunIsSavedAsGhostAndReplayed()
 	{
 		var r = Race("Station");
 		Start();

@@ -7,7 +7,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12, 15, 16, 19 and the continue by video of job 6: billing, Play Games, the phone and rewarded videos.</summary>
+/// <summary>The shop, leaderboards, friends, menu offers and the continue by video: billing, Play Games, the phone and rewarded videos.</summary>
 public class ServicesTests
 {
 	const string STATION = "YOUR_LEADERBOARD_ID_STATION";
@@ -29,7 +29,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void ShopRefusesUnpaidCreditsAcceptedAndRestoresBigPacks() // job 12
+	public void ShopRefusesUnpaidCreditsAcceptedAndRestoresBigPacks()
 	{
 		TestGame.Start();
 		var store = StoreManager.GetInstance();
@@ -58,7 +58,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void BetterLocalTimeIsSubmittedAndReachesTheSlopeCard() // job 15
+	public void BetterLocalTimeIsSubmittedAndReachesTheSlopeCard()
 	{
 		TestGame.Start();
 		Assert.Equal(0, LeaderBoardManagerScript.GetInstance().GetRank("Station"));
@@ -76,7 +76,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void FriendsRoomInvitesBySmsAndMailAndShowsLeaderboards() // job 16
+	public void FriendsRoomInvitesBySmsAndMailAndShowsLeaderboards()
 	{
 		TestGame.Start();
 		Career();
@@ -87,7 +87,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void VideoOfferAfterASlopeGives200CoinsAndStartsTheWait() // job 19
+	public void VideoOfferAfterASlopeGives200CoinsAndStartsTheWait()
 	{
 		TestGame.Start();
 		Career();
@@ -105,7 +105,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void ContinueByVideoResumesTheRace() // job 6
+	public void ContinueByVideoResumesTheRace()
 	{
 		TestGame.Race("Station");
 		AdsManager.GetInstance().Initialize();

@@ -3,13 +3,13 @@ using Headless;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 20 to 23: the start, the way back to the menu, the server, the debug resets, the scene pieces.</summary>
+/// <summary>The start, the way back to the menu, the server, the debug resets, the scene pieces.</summary>
 public class StartTests
 {
 	static string Texture(string name) => GameObject.Find(name).GetComponent<Renderer>().material.mainTexture?.name;
 
 	[Fact]
-	public void InitStartsServicesAndLoadsTheMenu() // job 1
+	public void InitStartsServicesAndLoadsTheMenu()
 	{
 		TestGame.Fresh();
 		Engine.LoadScene("Init");
@@ -22,7 +22,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void BackToMainShowsLoadingThenTheMenu() // job 20
+	public void BackToMainShowsLoadingThenTheMenu()
 	{
 		TestGame.Fresh();
 		Engine.LoadScene("BackToMain");
@@ -37,7 +37,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ServerConnectsOnceAndDisconnects() // job 21
+	public void ServerConnectsOnceAndDisconnects()
 	{
 		TestGame.Fresh();
 		var server = NetworkManagerScript.GetInstance();
@@ -48,7 +48,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void DebugResetsGiveANewProfile() // job 22
+	public void DebugResetsGiveANewProfile()
 	{
 		TestGame.Fresh();
 		var players = PlayerManagerScript.GetInstance();
@@ -73,7 +73,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void SpritesBackgroundAndStationLoaderPlayTheirPart() // job 23
+	public void SpritesBackgroundAndStationLoaderPlayTheirPart()
 	{
 		TestGame.Fresh();
 		Engine.SceneBuilder = n =>
@@ -104,7 +104,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void OldPoleAndSpriteRiderAnimate() // job 23, pieces on a slope
+	public void OldPoleAndSpriteRiderAnimate()
 	{
 		TestGame.Fresh();
 		Engine.SceneBuilder = n => { Scenes.Race(n, typeof(AnimSkierScript)); Scenes.Gate("OldGate", 30, -30, typeof(PoleScriptOld)); };

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 
 /// <summary>
@@ -21,7 +20,7 @@ public class PromoManagerScript
 	
 	public static  PromoManagerScript GetInstance()
 	{
-		if (RuntimeServices.EqualityOperator(PromoManagerScript.Instance, null))
+		if (PromoManagerScript.Instance == null)
 		{
 			PromoManagerScript.Instance = new PromoManagerScript();
 		}

@@ -624,73 +624,72 @@ public partial class MainMenuScript : MonoBehaviour {
 
 					GUI.color = new Color(1, 1, 1, 1);
 					
-					int medalsNb = 1;
+					int nextMedal = 1;
 					if (PlayerPrefs.GetInt("Event" + CurrentEventNo.ToString() + " Medal") > 0)
 					{
 						GUI.DrawTexture (new Rect(272, 235, 66, 63), BronzeMedalTexture);
-						medalsNb = 2;
+						nextMedal = 2;
 					}
 					if (PlayerPrefs.GetInt("Event" + CurrentEventNo.ToString() + " Medal")   > 1)
 					{
 						GUI.DrawTexture (new Rect(330, 235, 66, 63), SilverMedalTexture);
-						medalsNb = 3;
+						nextMedal = 3;
 					}
 					if (PlayerPrefs.GetInt("Event" + CurrentEventNo.ToString() + " Medal")   > 2)
 					{
 						GUI.DrawTexture (new Rect(388, 235, 66, 63), GoldMedalTexture);
-						medalsNb = 4;
+						nextMedal = 4;
 					}
 					if (PlayerPrefs.GetInt("Event" + CurrentEventNo.ToString() + " Medal")   > 3)
 					{
 						GUI.DrawTexture (new Rect(446, 235, 66, 63), SuperMedalTexture);
-						medalsNb = 5;
+						nextMedal = 5;
 					}
 	
-					float slopeTime = 0;
-					switch(medalsNb)
+					float medalTime = 0;
+					switch(nextMedal)
 					{
 						case 1 :
 							GUI.DrawTexture (new Rect(600, 245, 43, 42*CoordRatio), BronzeMedalTexture);
-							slopeTime = GetMedalTime(medalsNb, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
+							medalTime = GetMedalTime(nextMedal, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
 							break;
 						case 2 :
 							GUI.DrawTexture (new Rect(600, 245, 43, 42*CoordRatio), SilverMedalTexture);
-							slopeTime = GetMedalTime(medalsNb, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
+							medalTime = GetMedalTime(nextMedal, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
 							break;
 						case 3 :
 							GUI.DrawTexture (new Rect(600, 245, 43, 42*CoordRatio), GoldMedalTexture);
-							slopeTime = GetMedalTime(medalsNb, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
+							medalTime = GetMedalTime(nextMedal, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
 							break;
 						case 4 :
 							GUI.DrawTexture (new Rect(600, 245, 43, 42*CoordRatio), SuperMedalTexture);
-							slopeTime = GetMedalTime(medalsNb, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
+							medalTime = GetMedalTime(nextMedal, WTSlopesPropArray[CurrentEventNo-1].m_LevelName);
 							break;
 						case 5 :
-							slopeTime = 0;
+							medalTime = 0;
 							break;
 					}
-					float itime = slopeTime;
-					int iminutes = Mathf.FloorToInt(itime / 60F);
-					int iseconds = (int)(itime % 60);
-					int ifractionSeconds = (int)(Mathf.Round(slopeTime * 100) - (Mathf.Floor(itime)*100));
-					if (ifractionSeconds == 100)
-						ifractionSeconds = 99;
-					if (slopeTime > 0)
+					int medalMinutes = Mathf.FloorToInt(medalTime / 60F);
+					int medalSeconds = (int)(medalTime % 60);
+					int medalHundredths = (int)(Mathf.Round(medalTime * 100) - (Mathf.Floor(medalTime)*100));
+					if (medalHundredths == 100)
+						medalHundredths = 99;
+					if (medalTime > 0)
 					{
 						GUI.color = new Color(1, 1, 1, 1);
-						GUI.Label(new Rect(650, 256, 120, 30), iminutes.ToString("D1") + "'" + iseconds.ToString("D2") + "''" + ifractionSeconds.ToString("D2"), SlopeTimesGUIStyle);
+						GUI.Label(new Rect(650, 256, 120, 30), medalMinutes.ToString("D1") + "'" + medalSeconds.ToString("D2") + "''" + medalHundredths.ToString("D2"), SlopeTimesGUIStyle);
 					}
 					
-					itime = WorldTourManagerScript.GetInstance().GetEventTime();
-					int minutes = Mathf.FloorToInt(itime / 60F);
-					int seconds = (int)(itime % 60);
-					int fractionSeconds = (int)(Mathf.Round(itime * 100) - (Mathf.Floor(itime)*100));
+					float eventTime = WorldTourManagerScript.GetInstance().GetEventTime();
+					int minutes = Mathf.FloorToInt(eventTime / 60F);
+					int seconds = (int)(eventTime % 60);
+					int hundredths = (int)(Mathf.Round(eventTime * 100) - (Mathf.Floor(eventTime)*100));
 
-					if (fractionSeconds == 100)
-						fractionSeconds = 99;
+					if (hundredths == 100)
+						hundredths = 99;
 					GUI.color = new Color(1, 248/256f, 51/256f, 1);
-					if (itime > 0)
-						GUI.Label(new Rect(360, 322, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + fractionSeconds.ToString("D2"), SlopeTimesGUIStyle);
+					if (eventTime > 0)
+						GUI.Label(new Rect(360, 322, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), SlopeTimesGUIStyle);
 					else
 						GUI.Label(new Rect(360, 322, 120, 30), "-", SlopeTimesGUIStyle);
 

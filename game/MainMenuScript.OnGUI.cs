@@ -1017,9 +1017,9 @@ public partial class MainMenuScript : MonoBehaviour {
 				GUI.DrawTexture (new Rect( 381, 78, 369, 66), SkillGaugeTexture);
 	        	GUI.Label ( new Rect(475,83,200,30), "ACCELERATION", SkillGaugeTitleGUIStyle ); 
 
-				int statPlus = SkillsManagerScript.GetInstance().GetAccelerationSkillLevel(CurrentSelectedPlayer)*5;
+				int accelerationBonus = SkillsManagerScript.GetInstance().GetAccelerationSkillLevel(CurrentSelectedPlayer)*5;
 				GUI.color = new Color(250/256f, 217/256f, 80/256f, 1);
-	        	GUI.Label ( new Rect(678,83,70,30), "+" + statPlus.ToString() + "%", SkillGaugeTitleGUIStyle ); 
+	        	GUI.Label ( new Rect(678,83,70,30), "+" + accelerationBonus.ToString() + "%", SkillGaugeTitleGUIStyle ); 
 				GUI.color = new Color(1,1,1,1);
 
 				if ( SkillsManagerScript.GetInstance().GetAccelerationSkillLevel(CurrentSelectedPlayer) < 5 )
@@ -1047,9 +1047,9 @@ public partial class MainMenuScript : MonoBehaviour {
 					GUI.DrawTexture (new Rect( 392+nbSkill*67, 205, 73, 25), SkillBlueBrickTexture);
 				GUI.DrawTexture (new Rect( 381, 173, 369, 66), SkillGaugeTexture);
 	        	GUI.Label ( new Rect(475,178,200,30), "AGILITY", SkillGaugeTitleGUIStyle ); 
-				int statPlus2 = SkillsManagerScript.GetInstance().GetAgilitySkillLevel(CurrentSelectedPlayer)*5;
+				int agilityBonus = SkillsManagerScript.GetInstance().GetAgilitySkillLevel(CurrentSelectedPlayer)*5;
 				GUI.color = new Color(250/256f, 217/256f, 80/256f, 1);
-	        	GUI.Label ( new Rect(678,178,70,30), "+" + statPlus2.ToString() + "%", SkillGaugeTitleGUIStyle ); 
+	        	GUI.Label ( new Rect(678,178,70,30), "+" + agilityBonus.ToString() + "%", SkillGaugeTitleGUIStyle ); 
 				GUI.color = new Color(1,1,1,1);
 
 				if ( SkillsManagerScript.GetInstance().GetAgilitySkillLevel(CurrentSelectedPlayer) < 5 )
@@ -1077,9 +1077,9 @@ public partial class MainMenuScript : MonoBehaviour {
 					GUI.DrawTexture (new Rect( 392+nbSkill*67, 300, 73, 25), SkillBlueBrickTexture);
 				GUI.DrawTexture (new Rect( 381, 268, 369, 66), SkillGaugeTexture);
 	        	GUI.Label ( new Rect(475,273,200,30), "TURNING SPEED", SkillGaugeTitleGUIStyle ); 
-				int statPlus3 = SkillsManagerScript.GetInstance().GetNormalSpeedSkillLevel(CurrentSelectedPlayer)*5;
+				int normalSpeedBonus = SkillsManagerScript.GetInstance().GetNormalSpeedSkillLevel(CurrentSelectedPlayer)*5;
 				GUI.color = new Color(250/256f, 217/256f, 80/256f, 1);
-	        	GUI.Label ( new Rect(678,273,70,30), "+" + statPlus3.ToString() + "%", SkillGaugeTitleGUIStyle ); 
+	        	GUI.Label ( new Rect(678,273,70,30), "+" + normalSpeedBonus.ToString() + "%", SkillGaugeTitleGUIStyle ); 
 				GUI.color = new Color(1,1,1,1);
 
 				if ( SkillsManagerScript.GetInstance().GetNormalSpeedSkillLevel(CurrentSelectedPlayer) < 5 )
@@ -1107,9 +1107,9 @@ public partial class MainMenuScript : MonoBehaviour {
 					GUI.DrawTexture (new Rect( 392+nbSkill*67, 395, 73, 25), SkillBlueBrickTexture);
 				GUI.DrawTexture (new Rect( 381, 363, 369, 66), SkillGaugeTexture);
 	        	GUI.Label ( new Rect(475,368,200,30), "SCHUSS SPEED", SkillGaugeTitleGUIStyle ); 
-				int statPlus4 = SkillsManagerScript.GetInstance().GetShussSpeedSkillLevel(CurrentSelectedPlayer)*5;
+				int shussSpeedBonus = SkillsManagerScript.GetInstance().GetShussSpeedSkillLevel(CurrentSelectedPlayer)*5;
 				GUI.color = new Color(250/256f, 217/256f, 80/256f, 1);
-	        	GUI.Label ( new Rect(678,368,70,30), "+" + statPlus4.ToString() + "%", SkillGaugeTitleGUIStyle ); 
+	        	GUI.Label ( new Rect(678,368,70,30), "+" + shussSpeedBonus.ToString() + "%", SkillGaugeTitleGUIStyle ); 
 				GUI.color = new Color(1,1,1,1);
 
 				if ( SkillsManagerScript.GetInstance().GetShussSpeedSkillLevel(CurrentSelectedPlayer) < 5 )

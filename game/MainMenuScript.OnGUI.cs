@@ -417,10 +417,10 @@ public partial class MainMenuScript : MonoBehaviour {
 					if (GUI.Button (new Rect(423,486,114*CoordRatio,113*CoordRatio),"", WorldTourLeaderBoardBtnGUIStyle))
 					{
 						GetComponent<AudioSource>().PlayOneShot(TocSound);
-						string leaderboardWTE9;
-						leaderboardWTE9 = LeaderBoardManagerScript.GetInstance().GetLeaderboardDataFromLevelName(SlopesPropArray[m_nCurrentSlope].m_LevelName).sLeaderboardName;
+						string leaderboardSlope;
+						leaderboardSlope = LeaderBoardManagerScript.GetInstance().GetLeaderboardDataFromLevelName(SlopesPropArray[m_nCurrentSlope].m_LevelName).sLeaderboardName;
 						
-						PlayGameServices.showLeaderboard(leaderboardWTE9);
+						PlayGameServices.showLeaderboard(leaderboardSlope);
 					}
 					GUI.enabled = true;
 					

@@ -1478,13 +1478,13 @@ public partial class MainMenuScript : MonoBehaviour {
 			GUI.enabled = true;
 			if (!AdsManager.GetInstance().CanShowRewardedVideo(false))
 			{
-				int mins = AdsManager.GetInstance().GetNextRewardedVideoTimeRemaining() / 60;
-				int secs = AdsManager.GetInstance().GetNextRewardedVideoTimeRemaining() % 60;
+				int minutes = AdsManager.GetInstance().GetNextRewardedVideoTimeRemaining() / 60;
+				int seconds = AdsManager.GetInstance().GetNextRewardedVideoTimeRemaining() % 60;
 				
 				GUI.color = new Color(0, 0, 0, 1);
-				GUI.Label (new Rect(752, 262, 100, 72), "Next in " + mins.ToString("00") + ":" + secs.ToString("00"), NextVideoTimeGUIStyle);
+				GUI.Label (new Rect(752, 262, 100, 72), "Next in " + minutes.ToString("00") + ":" + seconds.ToString("00"), NextVideoTimeGUIStyle);
 				GUI.color = new Color(1, 1, 1, 1);
-				GUI.Label (new Rect(750, 260, 100, 72), "Next in " + mins.ToString("00") + ":" + secs.ToString("00"), NextVideoTimeGUIStyle);
+				GUI.Label (new Rect(750, 260, 100, 72), "Next in " + minutes.ToString("00") + ":" + seconds.ToString("00"), NextVideoTimeGUIStyle);
 			}
 				
 			break;

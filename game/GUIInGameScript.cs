@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -217,7 +216,7 @@ public class GUIInGameScript : MonoBehaviour
 	//----------------------------------------------------------------------------------
 	public virtual void Start () 
 	{
-		ControlSkierScr = (ControlSkierSCript)PlayerManagerScript.GetInstance().GetScript();
+		ControlSkierScr = PlayerManagerScript.GetInstance().GetScript();
 		
 		GameObject cam = GameObject.Find("Main Camera");							// Get the camera
 		CamScr = (FollowSkierScript)cam.GetComponent( typeof(FollowSkierScript) );  // Get the script of the camera
@@ -226,8 +225,8 @@ public class GUIInGameScript : MonoBehaviour
 		// to heights to undo the uneven stretch. At 1920x1080, CoordRatioX = 2.0, CoordRatioY =
 		// 1.6875 and CoordRatio ≈ 1.185, so a 200x(200*1.185) button ends up 400x400 on screen and
 		// square art stays square.
-		CoordRatioX = (float)Screen.width/(float)960;
-		CoordRatioY = (float)Screen.height/(float)640;
+		CoordRatioX = (float)Screen.width/960;
+		CoordRatioY = (float)Screen.height/640;
 		CoordRatio = CoordRatioX/CoordRatioY;
 		
 		// Shuss

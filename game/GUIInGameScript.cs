@@ -280,8 +280,8 @@ public class GUIInGameScript : MonoBehaviour
 		else
 		{
 			float delta=MaxTime-MinTime;
-			float time2=MaxTime-time;
-			float ratio=time2/delta;
+			float timeUnderMax=MaxTime-time;
+			float ratio=timeUnderMax/delta;
 			
 			// Linear scale from CoinsMax at MinTime down to CoinsMin at MaxTime, floored. With
 			// MinTime 40, MaxTime 60, CoinsMin 10, CoinsMax 50 and a time of 45: ratio = 15/20 =
@@ -800,12 +800,12 @@ public class GUIInGameScript : MonoBehaviour
 		// The hundredths are derived from the rounded total, which can reach 100. For example,
 		// 12.996 s gives totalSeconds 12 and Round(1299.6) = 1300, so 1300 - 1200 = 100; it is
 		// capped to 99 so the label never shows three digits.
-		int hundreds = (int)(Mathf.Round((ControlSkierScr.GetRaceTime()-m_fBonusTime)*100) - (totalSeconds*100));
-		if (hundreds == 100) hundreds = 99;
+		int hundredths = (int)(Mathf.Round((ControlSkierScr.GetRaceTime()-m_fBonusTime)*100) - (totalSeconds*100));
+		if (hundredths == 100) hundredths = 99;
 
 		// Current chrono "clock"
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-		GUI.Label (new Rect (780 +15, 6, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), InfosGUIStyle); 
+		GUI.Label (new Rect (780 +15, 6, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), InfosGUIStyle); 
 		
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		GUI.DrawTexture(new Rect(785, 40, 59, 38*CoordRatio), CoinsIconTexture);
@@ -824,14 +824,14 @@ public class GUIInGameScript : MonoBehaviour
 			minutes = Mathf.FloorToInt (totalSeconds/60);
 			seconds = totalSeconds%60;
 			// Same rounding cap as the race clock.
-			hundreds = (int)(Mathf.Round(ControlSkierScr.GetBestRaceTime()*100) - (totalSeconds*100));
-			if (hundreds == 100) hundreds = 99;
+			hundredths = (int)(Mathf.Round(ControlSkierScr.GetBestRaceTime()*100) - (totalSeconds*100));
+			if (hundredths == 100) hundredths = 99;
 		
 			// The timer "LOCAL"
 			GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 			GUI.DrawTexture(new Rect(30, 0, 69, 47*CoordRatio), LocalTimeTexture);
 			if (ControlSkierScr.GetBestRaceTime() > 0 && !ControlSkierScr.BeatHighScore())
-				GUI.Label (new Rect (98, 6, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), InfosGUIStyle);
+				GUI.Label (new Rect (98, 6, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), InfosGUIStyle);
 			else	
 				GUI.Label (new Rect (98, 6, 120, 30), "-", InfosGUIStyle);
 
@@ -845,14 +845,14 @@ public class GUIInGameScript : MonoBehaviour
 				minutes = Mathf.FloorToInt (totalSeconds/60);
 				seconds = totalSeconds%60;
 				// Same rounding cap as the race clock.
-				hundreds = (int)(Mathf.Round(ControlSkierScr.GetNextGoalTime()*100) - (totalSeconds*100));
-				if (hundreds == 100) hundreds = 99;
+				hundredths = (int)(Mathf.Round(ControlSkierScr.GetNextGoalTime()*100) - (totalSeconds*100));
+				if (hundredths == 100) hundredths = 99;
 				
 				GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 				GUI.DrawTexture(new Rect(20, 45, 40, 40*CoordRatio), GoalsTextureArray[ControlSkierScr.GetNextGoalIndex()]);
 				
 				GUI.color = new Color(0.976f, 0.858f, 0.310f, 1.0f);
-				GUI.Label (new Rect (80, 54, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), BonusTimeGUIStyle);
+				GUI.Label (new Rect (80, 54, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), BonusTimeGUIStyle);
 			}
 			else
 			{
@@ -877,18 +877,18 @@ public class GUIInGameScript : MonoBehaviour
 			if ((StartCounterTime >= 2) && (StartCounterTime <= 3))
 			{
 				GUI.DrawTexture(new Rect(335, 224+10, 290, 171*CoordRatio), CountDownTextures[0]);
-				int selectR = PlayerManagerScript.GetInstance().GetCurrentPlayer();
+				int currentPlayer = PlayerManagerScript.GetInstance().GetCurrentPlayer();
 				// Camera zoom per band depends on the selected player index; indexes other than
 				// 0..2 leave the camera unchanged.
-				if(selectR == 0)
+				if(currentPlayer == 0)
 				{
 					CamScr.Zoom( 4, -14.0f );	
 				}
-				else if(selectR == 1)
+				else if(currentPlayer == 1)
 				{
 					CamScr.Zoom( 4, -13.8f );
 				}
-				else if(selectR == 2) // PLUME
+				else if(currentPlayer == 2) // PLUME
 				{
 					CamScr.Zoom( 4, -13.8f );
 				}
@@ -896,16 +896,16 @@ public class GUIInGameScript : MonoBehaviour
 			else if ((StartCounterTime >= 1) && (StartCounterTime <= 2))
 			{
 				GUI.DrawTexture(new Rect(335, 234, 290, 171*CoordRatio), CountDownTextures[1]);
-				int selectR = PlayerManagerScript.GetInstance().GetCurrentPlayer();
-				if (selectR == 0)
+				int currentPlayer = PlayerManagerScript.GetInstance().GetCurrentPlayer();
+				if (currentPlayer == 0)
 				{
 					CamScr.Zoom( 3, -12.8f );
 				}
-				else if(selectR == 1)
+				else if(currentPlayer == 1)
 				{
 					CamScr.Zoom( 3, -12.5f);
 				}
-				else if(selectR == 2) // PLUME
+				else if(currentPlayer == 2) // PLUME
 				{
 					CamScr.Zoom( 3, -12.5f);
 				}
@@ -913,16 +913,16 @@ public class GUIInGameScript : MonoBehaviour
 			else if ((StartCounterTime <= 1) && (StartCounterTime > 0))
 			{
 				GUI.DrawTexture(new Rect(335, 234, 290, 171*CoordRatio), CountDownTextures[2]);
-				int selectR = PlayerManagerScript.GetInstance().GetCurrentPlayer();
-				if (selectR == 0)
+				int currentPlayer = PlayerManagerScript.GetInstance().GetCurrentPlayer();
+				if (currentPlayer == 0)
 				{
 					CamScr.Zoom(2.2f, -11.7f);
 				}
-				else if(selectR==1)
+				else if(currentPlayer==1)
 				{
 					CamScr.Zoom( 2, -11.2f);
 				}
-				else if(selectR == 2) // PLUME
+				else if(currentPlayer == 2) // PLUME
 				{
 					CamScr.Zoom( 2, -11.2f);
 				}
@@ -930,16 +930,16 @@ public class GUIInGameScript : MonoBehaviour
 			else if ((StartCounterTime <= 0) && (StartCounterTime >= -0.25f))
 			{
 				GUI.DrawTexture(new Rect(335, 234, 290, 171*CoordRatio), CountDownTextures[3]);
-				int selectR = PlayerManagerScript.GetInstance().GetCurrentPlayer();
-				if (selectR == 0)
+				int currentPlayer = PlayerManagerScript.GetInstance().GetCurrentPlayer();
+				if (currentPlayer == 0)
 				{
 					CamScr.Zoom( 5, -15.2f );
 				}
-				else if (selectR == 1)
+				else if (currentPlayer == 1)
 				{
 					CamScr.Zoom( 5, -15.2f );
 				}
-				else if (selectR == 2) // PLUME
+				else if (currentPlayer == 2) // PLUME
 				{
 					CamScr.Zoom( 5, -15.2f );
 				}
@@ -976,8 +976,8 @@ public class GUIInGameScript : MonoBehaviour
 				ControlSkierScr.RaceStart();
 				
 				// Counts race starts; it is saved immediately together with the start.
-				int val = PlayerPrefs.GetInt ("NbStart");
-				PlayerPrefs.SetInt("NbStart", val + 1);
+				int startCount = PlayerPrefs.GetInt ("NbStart");
+				PlayerPrefs.SetInt("NbStart", startCount + 1);
 				PlayerPrefs.Save();
 				
 				// A Super Start charge is spent only when one is owned and its toggle is on.
@@ -1474,9 +1474,9 @@ public class GUIInGameScript : MonoBehaviour
 								totalSeconds = (int)ControlSkierScr.GetFinishNextGoalTime();
 								minutes = Mathf.FloorToInt (totalSeconds/60);
 								seconds = totalSeconds%60;
-								hundreds = (int)(Mathf.Round(ControlSkierScr.GetFinishNextGoalTime()*100) - (totalSeconds*100));
-								if (hundreds == 100) hundreds = 99;
-								GUI.Label (new Rect (730+50, 150+9, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), BonusTimeGUIStyle);
+								hundredths = (int)(Mathf.Round(ControlSkierScr.GetFinishNextGoalTime()*100) - (totalSeconds*100));
+								if (hundredths == 100) hundredths = 99;
+								GUI.Label (new Rect (730+50, 150+9, 120, 30), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), BonusTimeGUIStyle);
 							}
 							else
 							{
@@ -1514,11 +1514,11 @@ public class GUIInGameScript : MonoBehaviour
 						minutes = Mathf.FloorToInt(totalSeconds / 60);
 						seconds = totalSeconds % 60;
 						// Same rounding cap as the race clock.
-						hundreds = (int)(Mathf.Round(Mathf.Clamp(m_fBonusTime, 0, 1000) * 100) - (totalSeconds * 100));
-						if (hundreds == 100) hundreds = 99;
+						hundredths = (int)(Mathf.Round(Mathf.Clamp(m_fBonusTime, 0, 1000) * 100) - (totalSeconds * 100));
+						if (hundredths == 100) hundredths = 99;
 						
 						GUI.color = new Color(0.443f, 0.961f, 0.078f, 1.0f);
-						GUI.Label(new Rect(505 + 20, 235 + 25, 120, 60), "-" + minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), BonusTimeGUIStyle);
+						GUI.Label(new Rect(505 + 20, 235 + 25, 120, 60), "-" + minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), BonusTimeGUIStyle);
 						
 						GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 						GUI.Label (new Rect (310 - 10, 333, 160, 60), "TIME", FinishInfosGUIStyle);
@@ -1526,15 +1526,15 @@ public class GUIInGameScript : MonoBehaviour
 						totalSeconds = (int)(ControlSkierScr.GetRaceTime()-m_fBonusTime);
 						minutes = Mathf.FloorToInt (totalSeconds/60);
 						seconds = totalSeconds%60;
-						hundreds = (int)(Mathf.Round((ControlSkierScr.GetRaceTime()-m_fBonusTime)*100) - (totalSeconds*100));
-						if (hundreds == 100) hundreds = 99;
+						hundredths = (int)(Mathf.Round((ControlSkierScr.GetRaceTime()-m_fBonusTime)*100) - (totalSeconds*100));
+						if (hundredths == 100) hundredths = 99;
 						
 						// Green while the bonus is still being subtracted, gold once the time is
 						// final.
 						if (m_bAdjustScoreAnim)
 							GUI.color = new Color(0.443f, 0.961f, 0.078f, 1.0f);
 						else GUI.color = new Color(0.976f, 0.858f, 0.310f, 1.0f);
-						GUI.Label (new Rect (505 + 20, 333, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), FinishInfosGUIStyle);
+						GUI.Label (new Rect (505 + 20, 333, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), FinishInfosGUIStyle);
 
 						// old best race time
 						if (ControlSkierScr.BeatHighScore())
@@ -1546,10 +1546,10 @@ public class GUIInGameScript : MonoBehaviour
 								totalSeconds = (int)ControlSkierScr.GetPreviousBestRaceTime();
 								minutes = Mathf.FloorToInt (totalSeconds/60);
 								seconds = totalSeconds%60;
-								hundreds = (int)(Mathf.Round(ControlSkierScr.GetPreviousBestRaceTime()*100) - (totalSeconds*100));
-								if (hundreds == 100) hundreds = 99;
+								hundredths = (int)(Mathf.Round(ControlSkierScr.GetPreviousBestRaceTime()*100) - (totalSeconds*100));
+								if (hundredths == 100) hundredths = 99;
 								GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-								GUI.Label (new Rect (520, 380, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), FinishInfosGUIStyle);
+								GUI.Label (new Rect (520, 380, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), FinishInfosGUIStyle);
 							}
 							else
 							{
@@ -1565,10 +1565,10 @@ public class GUIInGameScript : MonoBehaviour
 							totalSeconds = (int)ControlSkierScr.GetBestRaceTime();
 							minutes = Mathf.FloorToInt (totalSeconds/60);
 							seconds = totalSeconds%60;
-							hundreds = (int)(Mathf.Round(ControlSkierScr.GetBestRaceTime()*100) - (totalSeconds*100));
-							if (hundreds == 100) hundreds = 99;
+							hundredths = (int)(Mathf.Round(ControlSkierScr.GetBestRaceTime()*100) - (totalSeconds*100));
+							if (hundredths == 100) hundredths = 99;
 							GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-							GUI.Label (new Rect (520, 380, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundreds.ToString("D2"), FinishInfosGUIStyle);
+							GUI.Label (new Rect (520, 380, 120, 60), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), FinishInfosGUIStyle);
 						}
 
 						if (MainMenuScript.IsWorldTour() || MainMenuScript.IsWorldTourReplay())

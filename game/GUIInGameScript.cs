@@ -1205,8 +1205,8 @@ public class GUIInGameScript : MonoBehaviour
 						}
 					}	
 					
-					// Store buttons are greyed out when the platform cannot take payments; line
-					// 1191 re-enables the GUI.
+					// Store buttons are greyed out when the platform cannot take payments; the
+					// GUI.enabled = true at the end of this branch re-enables the GUI.
 					if (!StoreManager.GetInstance().CanMakePayments())
 						GUI.enabled = false;
 					

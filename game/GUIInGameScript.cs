@@ -148,7 +148,7 @@ public class GUIInGameScript : MonoBehaviour
 	private eGUIState GUIState = eGUIState.eGUIPlay;
 	private eDialogState DialogState = eDialogState.eInactive;
 	private int MedalMat = 0;
-	private int m_fRanking = 1;		
+	private int m_nRanking = 1;		
 	
 	// Animations
 	private int m_nPerfectCount = 0;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 public partial class MainMenuScript : MonoBehaviour
 {
@@ -8,17 +7,17 @@ public partial class MainMenuScript : MonoBehaviour
 		// Wraps an index one step outside either end of the array, so neighbouring cards can be
 		// drawn around the ends of the list; only a single wrap is applied, so the index must lie
 		// within one array length of the valid range.
-		int num = _slopeIndex;
-		if (num < 0)
+		int slopeIdx = _slopeIndex;
+		if (slopeIdx < 0)
 		{
-			num += SlopesPropArray.Length;
+			slopeIdx += SlopesPropArray.Length;
 		}
-		else if (num >= SlopesPropArray.Length)
+		else if (slopeIdx >= SlopesPropArray.Length)
 		{
-			num -= SlopesPropArray.Length;
+			slopeIdx -= SlopesPropArray.Length;
 		}
-		// Only the centred card animates, and only after it was tapped (see line 272); the timer
-		// advances once per draw of this card.
+		// Only the centred card animates, and only after it was tapped (the button at the end of this
+		// method); the timer advances once per draw of this card.
 		if (m_bSlopeSelectionBtnAnim && _slopeIndex == m_nCurrentSlope)
 		{
 			m_fSlopeSelectionBtnAnimTimeElapsed += Time.deltaTime;
@@ -61,17 +60,17 @@ public partial class MainMenuScript : MonoBehaviour
 			GUI.color = new Color(1f, 1f, 1f, _ratio);
 		}
 		GUI.DrawTexture(new Rect(_pos.x, _pos.y, 470f, 295f), SlopeWindowTexture);
-		GUI.Label(new Rect(_pos.x + 70f, _pos.y + 30f, 300f, 60f), SlopesPropArray[num].m_Name, TitleGUIStyle);
+		GUI.Label(new Rect(_pos.x + 70f, _pos.y + 30f, 300f, 60f), SlopesPropArray[slopeIdx].m_Name, TitleGUIStyle);
 		// A non-zero "<level> Locked" preference marks the track as locked; zero or a missing key
 		// shows the unlocked view.
-		if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Locked")) != 0)
+		if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " Locked") != 0)
 		{
 			GUI.DrawTexture(new Rect(_pos.x + 60f, _pos.y + 76f, 148f, 203f*CoordRatio), BigLockTexture);
-			if (SlopesPropArray[num].m_nBronze > 0)
+			if (SlopesPropArray[slopeIdx].m_nBronze > 0)
 			{
 				GUI.color = new Color(1f, 1f, 1f, 1f);
 				GUI.DrawTexture(new Rect(_pos.x + 285f, _pos.y + 92f, 46f, 47f*CoordRatio), BronzeMedalTexture);
-				if (m_nBronzeMedals >= SlopesPropArray[num].m_nBronze)
+				if (m_nBronzeMedals >= SlopesPropArray[slopeIdx].m_nBronze)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 337f, _pos.y + 89f, 58f, 50f), CheckRewardTexture);
 				}
@@ -80,53 +79,53 @@ public partial class MainMenuScript : MonoBehaviour
 					GUI.color = new Color(1f, 1f, 1f, 1f);
 					// Progress is capped at the requirement, so the text never shows more than
 					// n/n, although this branch is only reached when the count is below it.
-					int num2 = Mathf.Min(m_nBronzeMedals, SlopesPropArray[num].m_nBronze);
-					GUI.Label(new Rect(_pos.x + 337f, _pos.y + 89f, 100f, 60f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(num2.ToString(), "/"), SlopesPropArray[num].m_nBronze.ToString()), FriendsInfoGUIStyle);
+					int medalCount = Mathf.Min(m_nBronzeMedals, SlopesPropArray[slopeIdx].m_nBronze);
+					GUI.Label(new Rect(_pos.x + 337f, _pos.y + 89f, 100f, 60f), medalCount.ToString() + "/" + SlopesPropArray[slopeIdx].m_nBronze.ToString(), FriendsInfoGUIStyle);
 				}
 			}
-			if (SlopesPropArray[num].m_nSilver > 0)
+			if (SlopesPropArray[slopeIdx].m_nSilver > 0)
 			{
 				GUI.color = new Color(1f, 1f, 1f, 1f);
 				GUI.DrawTexture(new Rect(_pos.x + 270f, _pos.y + 140f, 46f, 47f*CoordRatio), SilverMedalTexture);
-				if (m_nSilverMedals >= SlopesPropArray[num].m_nSilver)
+				if (m_nSilverMedals >= SlopesPropArray[slopeIdx].m_nSilver)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 322f, _pos.y + 137f, 58f, 50f), CheckRewardTexture);
 				}
 				else
 				{
 					GUI.color = new Color(1f, 1f, 1f, 1f);
-					int num3 = Mathf.Min(m_nSilverMedals, SlopesPropArray[num].m_nSilver);
-					GUI.Label(new Rect(_pos.x + 322f, _pos.y + 137f, 100f, 60f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(num3.ToString(), "/"), SlopesPropArray[num].m_nSilver.ToString()), FriendsInfoGUIStyle);
+					int medalCount = Mathf.Min(m_nSilverMedals, SlopesPropArray[slopeIdx].m_nSilver);
+					GUI.Label(new Rect(_pos.x + 322f, _pos.y + 137f, 100f, 60f), medalCount.ToString() + "/" + SlopesPropArray[slopeIdx].m_nSilver.ToString(), FriendsInfoGUIStyle);
 				}
 			}
-			if (SlopesPropArray[num].m_nGold > 0)
+			if (SlopesPropArray[slopeIdx].m_nGold > 0)
 			{
 				GUI.color = new Color(1f, 1f, 1f, 1f);
 				GUI.DrawTexture(new Rect(_pos.x + 255f, _pos.y + 188f, 46f, 47f*CoordRatio), GoldMedalTexture);
-				if (m_nGoldMedals >= SlopesPropArray[num].m_nGold)
+				if (m_nGoldMedals >= SlopesPropArray[slopeIdx].m_nGold)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 307f, _pos.y + 185f, 58f, 50f), CheckRewardTexture);
 				}
 				else
 				{
 					GUI.color = new Color(1f, 1f, 1f, 1f);
-					int num4 = Mathf.Min(m_nGoldMedals, SlopesPropArray[num].m_nGold);
-					GUI.Label(new Rect(_pos.x + 307f, _pos.y + 185f, 100f, 60f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(num4.ToString(), "/"), SlopesPropArray[num].m_nGold.ToString()), FriendsInfoGUIStyle);
+					int medalCount = Mathf.Min(m_nGoldMedals, SlopesPropArray[slopeIdx].m_nGold);
+					GUI.Label(new Rect(_pos.x + 307f, _pos.y + 185f, 100f, 60f), medalCount.ToString() + "/" + SlopesPropArray[slopeIdx].m_nGold.ToString(), FriendsInfoGUIStyle);
 				}
 			}
-			if (SlopesPropArray[num].m_nSuper > 0)
+			if (SlopesPropArray[slopeIdx].m_nSuper > 0)
 			{
 				GUI.color = new Color(1f, 1f, 1f, 1f);
 				GUI.DrawTexture(new Rect(_pos.x + 240f, _pos.y + 236f, 46f, 47f), SuperMedalTexture);
-				if (m_nSuperMedals >= SlopesPropArray[num].m_nSuper)
+				if (m_nSuperMedals >= SlopesPropArray[slopeIdx].m_nSuper)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 292f, _pos.y + 233f, 58f, 50f*CoordRatio), CheckRewardTexture);
 				}
 				else
 				{
 					GUI.color = new Color(1f, 1f, 1f, 1f);
-					int num5 = Mathf.Min(m_nSuperMedals, SlopesPropArray[num].m_nSuper);
-					GUI.Label(new Rect(_pos.x + 292f, _pos.y + 233f, 100f, 60f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(num5.ToString(), "/"), SlopesPropArray[num].m_nSuper.ToString()), FriendsInfoGUIStyle);
+					int medalCount = Mathf.Min(m_nSuperMedals, SlopesPropArray[slopeIdx].m_nSuper);
+					GUI.Label(new Rect(_pos.x + 292f, _pos.y + 233f, 100f, 60f), medalCount.ToString() + "/" + SlopesPropArray[slopeIdx].m_nSuper.ToString(), FriendsInfoGUIStyle);
 				}
 			}
 		}
@@ -134,149 +133,148 @@ public partial class MainMenuScript : MonoBehaviour
 		{
 			// While "<level> New" is non-zero, only the new-track image is shown, with no times or
 			// medals.
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " New")) == 0)
+			if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " New") == 0)
 			{
 				GUI.DrawTexture(new Rect(_pos.x + 98f, _pos.y + 142f, 69f, 47f), LocalTimeIcon);
 				GUI.DrawTexture(new Rect(_pos.x + 90f, _pos.y + 189f, 46f, 47f), WorldBestTimeIcon);
 				GUI.DrawTexture(new Rect(_pos.x + 72f, _pos.y + 236f, 69f, 47f), WorldPositionIcon);
-				// The stored medal count is from 0 to 4; num6 becomes one more than that,
+				// The stored medal count is from 0 to 4; nextMedal becomes one more than that,
 				// selecting the next medal to aim for, and 5 means all medals are earned, so there
 				// is no target.
-				int num6 = 1;
-				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Medal")) > 0)
+				int nextMedal = 1;
+				if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " Medal") > 0)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 64f, _pos.y + 77f, 66f, 63f), BronzeMedalTexture);
-					num6 = 2;
+					nextMedal = 2;
 				}
 				else
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 64f, _pos.y + 77f, 66f, 63f), MedalSlotTexture);
 				}
-				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Medal")) > 1)
+				if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " Medal") > 1)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 118f, _pos.y + 77f, 66f, 63f), SilverMedalTexture);
-					num6 = 3;
+					nextMedal = 3;
 				}
 				else
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 118f, _pos.y + 77f, 66f, 63f), MedalSlotTexture);
 				}
-				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Medal")) > 2)
+				if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " Medal") > 2)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 172f, _pos.y + 77f, 66f, 63f), GoldMedalTexture);
-					num6 = 4;
+					nextMedal = 4;
 				}
 				else
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 172f, _pos.y + 77f, 66f, 63f), MedalSlotTexture);
 				}
-				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Medal")) > 3)
+				if (PlayerPrefs.GetInt(SlopesPropArray[slopeIdx].m_LevelName + " Medal") > 3)
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 226f, _pos.y + 77f, 66f, 63f), SuperMedalTexture);
-					num6 = 5;
+					nextMedal = 5;
 				}
 				else
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 226f, _pos.y + 77f, 66f, 63f), MedalSlotTexture);
 				}
-				float num7 = 0f;
-				int num8 = num6;
-				if (num8 != 1)
+				float medalTime = 0f;
+				if (nextMedal != 1)
 				{
-					if (num8 != 2)
+					if (nextMedal != 2)
 					{
-						if (num8 != 3)
+						if (nextMedal != 3)
 						{
-							if (num8 != 4)
+							if (nextMedal != 4)
 							{
-								if (num8 == 5)
+								if (nextMedal == 5)
 								{
-									num7 = 0f;
+									medalTime = 0f;
 								}
 							}
 							else
 							{
 								GUI.DrawTexture(new Rect(_pos.x + 300f, _pos.y + 92f, 43f, 42f), SuperMedalTexture);
-								num7 = GetMedalTime(num6, SlopesPropArray[num].m_LevelName);
+								medalTime = GetMedalTime(nextMedal, SlopesPropArray[slopeIdx].m_LevelName);
 							}
 						}
 						else
 						{
 							GUI.DrawTexture(new Rect(_pos.x + 300f, _pos.y + 92f, 43f, 42f), GoldMedalTexture);
-							num7 = GetMedalTime(num6, SlopesPropArray[num].m_LevelName);
+							medalTime = GetMedalTime(nextMedal, SlopesPropArray[slopeIdx].m_LevelName);
 						}
 					}
 					else
 					{
 						GUI.DrawTexture(new Rect(_pos.x + 300f, _pos.y + 92f, 43f, 42f), SilverMedalTexture);
-						num7 = GetMedalTime(num6, SlopesPropArray[num].m_LevelName);
+						medalTime = GetMedalTime(nextMedal, SlopesPropArray[slopeIdx].m_LevelName);
 					}
 				}
 				else
 				{
 					GUI.DrawTexture(new Rect(_pos.x + 300f, _pos.y + 92f, 43f, 42f), BronzeMedalTexture);
-					num7 = GetMedalTime(num6, SlopesPropArray[num].m_LevelName);
+					medalTime = GetMedalTime(nextMedal, SlopesPropArray[slopeIdx].m_LevelName);
 				}
 				GUI.DrawTexture(new Rect(_pos.x + 208f, _pos.y + 144f, 205f, 39f), LocalTimeSlotTexture);
 				GUI.DrawTexture(new Rect(_pos.x + 185f, _pos.y + 191f, 217f, 87f), WorldRankingSlotsTexture);
 				// Splits seconds into minutes, seconds and hundredths, e.g. 83.456 gives 1'23''46.
-				int num9 = (int)num7;
-				int num10 = Mathf.FloorToInt(num9 / 60);
-				int num11 = num9 % 60;
-				int num12 = (int)(Mathf.Round(num7 * 100f) - num9 * 100);
+				int totalSeconds = (int)medalTime;
+				int minutes = Mathf.FloorToInt(totalSeconds / 60);
+				int seconds = totalSeconds % 60;
+				int hundredths = (int)(Mathf.Round(medalTime * 100f) - totalSeconds * 100);
 				// Rounding the fraction can reach 100 hundredths (e.g. 12.997 rounds to 1300
 				// against 1200); it is clamped to 99 so the display never shows three digits or
 				// rolls over into the seconds.
-				if (num12 == 100)
+				if (hundredths == 100)
 				{
-					num12 = 99;
+					hundredths = 99;
 				}
-				// A zero or negative target time hides the label, which covers num6 == 5.
-				if (num7 > 0f)
+				// A zero or negative target time hides the label, which covers nextMedal == 5.
+				if (medalTime > 0f)
 				{
 					GUI.color = new Color(1f, 1f, 1f, 1f);
-					GUI.Label(new Rect(_pos.x + 340f, _pos.y + 103f, 120f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(num10.ToString("D1"), "'"), num11.ToString("D2")), "''"), num12.ToString("D2")), SlopeTimesGUIStyle);
+					GUI.Label(new Rect(_pos.x + 340f, _pos.y + 103f, 120f, 30f), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), SlopeTimesGUIStyle);
 				}
 				// The player's own best time for this track, read from "<level> Time"; 0 when it
 				// was never set, which shows "-".
-				float num13 = PlayerPrefs.GetFloat(RuntimeServices.op_Addition(SlopesPropArray[num].m_LevelName, " Time"));
-				num9 = (int)num13;
-				num10 = Mathf.FloorToInt(num9 / 60);
-				num11 = num9 % 60;
-				num12 = (int)(Mathf.Round(num13 * 100f) - num9 * 100);
-				if (num12 == 100)
+				float localTime = PlayerPrefs.GetFloat(SlopesPropArray[slopeIdx].m_LevelName + " Time");
+				totalSeconds = (int)localTime;
+				minutes = Mathf.FloorToInt(totalSeconds / 60);
+				seconds = totalSeconds % 60;
+				hundredths = (int)(Mathf.Round(localTime * 100f) - totalSeconds * 100);
+				if (hundredths == 100)
 				{
-					num12 = 99;
+					hundredths = 99;
 				}
 				GUI.color = new Color(1f, 1f, 1f, 1f);
-				if (num13 > 0f)
+				if (localTime > 0f)
 				{
-					GUI.Label(new Rect(_pos.x + 275f, _pos.y + 153f, 120f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(num10.ToString("D1"), "'"), num11.ToString("D2")), "''"), num12.ToString("D2")), SlopeTimesGUIStyle);
+					GUI.Label(new Rect(_pos.x + 275f, _pos.y + 153f, 120f, 30f), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), SlopeTimesGUIStyle);
 				}
 				else
 				{
 					GUI.Label(new Rect(_pos.x + 275f, _pos.y + 153f, 120f, 30f), "-", SlopeTimesGUIStyle);
 				}
-				float bestTime = LeaderBoardManagerScript.GetInstance().GetBestTime(SlopesPropArray[num].m_LevelName);
-				num9 = (int)bestTime;
-				num10 = Mathf.FloorToInt(num9 / 60);
-				num11 = num9 % 60;
-				num12 = (int)(Mathf.Round(bestTime * 100f) - num9 * 100);
-				if (num12 == 100)
+				float bestTime = LeaderBoardManagerScript.GetInstance().GetBestTime(SlopesPropArray[slopeIdx].m_LevelName);
+				totalSeconds = (int)bestTime;
+				minutes = Mathf.FloorToInt(totalSeconds / 60);
+				seconds = totalSeconds % 60;
+				hundredths = (int)(Mathf.Round(bestTime * 100f) - totalSeconds * 100);
+				if (hundredths == 100)
 				{
-					num12 = 99;
+					hundredths = 99;
 				}
 				GUI.color = new Color(0.25f, 0.25f, 0.25f, 1f);
 				if (bestTime > 0f)
 				{
-					GUI.Label(new Rect(_pos.x + 260f, _pos.y + 200f, 120f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(num10.ToString("D1"), "'"), num11.ToString("D2")), "''"), num12.ToString("D2")), SlopeTimesGUIStyle);
+					GUI.Label(new Rect(_pos.x + 260f, _pos.y + 200f, 120f, 30f), minutes.ToString("D1") + "'" + seconds.ToString("D2") + "''" + hundredths.ToString("D2"), SlopeTimesGUIStyle);
 				}
 				else
 				{
 					GUI.Label(new Rect(_pos.x + 260f, _pos.y + 200f, 120f, 30f), "-", SlopeTimesGUIStyle);
 				}
 				GUI.color = new Color(0.25f, 0.25f, 0.25f, 1f);
-				int rank = LeaderBoardManagerScript.GetInstance().GetRank(SlopesPropArray[num].m_LevelName);
+				int rank = LeaderBoardManagerScript.GetInstance().GetRank(SlopesPropArray[slopeIdx].m_LevelName);
 				// Rank 0 or below means no known ranking, shown as "-".
 				if (rank > 0)
 				{
@@ -300,8 +298,8 @@ public partial class MainMenuScript : MonoBehaviour
 				m_bSlopeSelectionBtnAnim = true;
 				// Play counters are saved before loading starts, so they persist even if the level
 				// load is interrupted.
-				int value = PlayerPrefs.GetInt("PlayedSlopes") + 1;
-				PlayerPrefs.SetInt("PlayedSlopes", value);
+				int playedSlopes = PlayerPrefs.GetInt("PlayedSlopes") + 1;
+				PlayerPrefs.SetInt("PlayedSlopes", playedSlopes);
 				NbSlopesSinceLastRatePopup++;
 				PlayerPrefs.SetInt("RateSlopeCount", NbSlopesSinceLastRatePopup);
 				NbSlopesSinceLastLikePopup++;

@@ -27,17 +27,17 @@ public partial class MainMenuScript : MonoBehaviour {
 		// Scale and translation both come from _ratio. The translation term keeps the card
 		// anchored as it shrinks. The scale is clamped to at least 0.01 so the matrix never
 		// becomes singular when the ratio reaches zero.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(_pos.x * CoordRatioX * (1f - _ratio), _pos.y * CoordRatioY * (1f - _ratio), (float)0), Quaternion.identity, new Vector3(Mathf.Max(0.01f, CoordRatioX * _ratio), Mathf.Max(0.01f, CoordRatioY * _ratio), 1f));
+		GUI.matrix = Matrix4x4.TRS(new Vector3(_pos.x * CoordRatioX * (1f - _ratio), _pos.y * CoordRatioY * (1f - _ratio), 0), Quaternion.identity, new Vector3(Mathf.Max(0.01f, CoordRatioX * _ratio), Mathf.Max(0.01f, CoordRatioY * _ratio), 1f));
 		if (_slopeIndex == m_nCurrentSlope) GUI.color = new Color(1f, 1f, 1f, _ratio); else GUI.color = new Color(1f, 1f, 1f, _ratio);
-		GUI.DrawTexture(new Rect(_pos.x, _pos.y, (float)470, (float)295), SlopeWindowTexture);
-		GUI.Label(new Rect(_pos.x + 70, _pos.y + 30, (float)300, (float)60), WTReverseSlopesPropArray[slopeIdx].m_Name, TitleGUIStyle);
+		GUI.DrawTexture(new Rect(_pos.x, _pos.y, 470, 295), SlopeWindowTexture);
+		GUI.Label(new Rect(_pos.x + 70, _pos.y + 30, 300, 60), WTReverseSlopesPropArray[slopeIdx].m_Name, TitleGUIStyle);
 		if (PlayerPrefs.GetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Locked") != 0) {
-			GUI.DrawTexture(new Rect(_pos.x + 60, _pos.y + 76, (float)148, (float)203), BigLockTexture);
+			GUI.DrawTexture(new Rect(_pos.x + 60, _pos.y + 76, 148, 203), BigLockTexture);
 			int unlockPrice = 1000;
 			// Unlocking writes the PlayerPrefs flag before paying. If coins are short, the player
 			// is sent to the shop instead, and GotoMoneyRoom with an empty name returns to the
 			// current room.
-			if (GUI.Button(new Rect(_pos.x + 229, _pos.y + 225, (float)165, (float)54), unlockPrice.ToString(), SkillBuyBtnGUIStyle)) if (CoinsManagerScript.GetInstance().GetNbCoins() >= unlockPrice) {
+			if (GUI.Button(new Rect(_pos.x + 229, _pos.y + 225, 165, 54), unlockPrice.ToString(), SkillBuyBtnGUIStyle)) if (CoinsManagerScript.GetInstance().GetNbCoins() >= unlockPrice) {
 				PlayerPrefs.SetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Locked", 0);
 				PlayerPrefs.Save();
 				CoinsManagerScript.GetInstance().Pay(unlockPrice);
@@ -47,46 +47,45 @@ public partial class MainMenuScript : MonoBehaviour {
 				GotoMoneyRoom(string.Empty);
 			}
 		} else {
-			GUI.DrawTexture(new Rect(_pos.x + 98, _pos.y + 142, (float)69, (float)47), LocalTimeIcon);
-			GUI.DrawTexture(new Rect(_pos.x + 90, _pos.y + 189, (float)46, (float)47), EventPointsIcon);
-			GUI.DrawTexture(new Rect(_pos.x + 72, _pos.y + 236, (float)69, (float)47), WorldTourPointsIcon);
+			GUI.DrawTexture(new Rect(_pos.x + 98, _pos.y + 142, 69, 47), LocalTimeIcon);
+			GUI.DrawTexture(new Rect(_pos.x + 90, _pos.y + 189, 46, 47), EventPointsIcon);
+			GUI.DrawTexture(new Rect(_pos.x + 72, _pos.y + 236, 69, 47), WorldTourPointsIcon);
 			// nextMedal ends as the stored medal count plus one, capped at 5. With 2 medals
 			// stored, bronze and silver are drawn and the gold target time is shown. With 5, there
 			// is no target and medalTime stays 0.
 			int nextMedal = 1;
 			if (PlayerPrefs.GetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Medal") > 0) {
-				GUI.DrawTexture(new Rect(_pos.x + 64, _pos.y + 77, (float)66, (float)63), BronzeMedalTexture);
+				GUI.DrawTexture(new Rect(_pos.x + 64, _pos.y + 77, 66, 63), BronzeMedalTexture);
 				nextMedal = 2;
-			} else GUI.DrawTexture(new Rect(_pos.x + 64, _pos.y + 77, (float)66, (float)63), MedalSlotTexture);
+			} else GUI.DrawTexture(new Rect(_pos.x + 64, _pos.y + 77, 66, 63), MedalSlotTexture);
 			if (PlayerPrefs.GetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Medal") > 1) {
-				GUI.DrawTexture(new Rect(_pos.x + 118, _pos.y + 77, (float)66, (float)63), SilverMedalTexture);
+				GUI.DrawTexture(new Rect(_pos.x + 118, _pos.y + 77, 66, 63), SilverMedalTexture);
 				nextMedal = 3;
-			} else GUI.DrawTexture(new Rect(_pos.x + 118, _pos.y + 77, (float)66, (float)63), MedalSlotTexture);
+			} else GUI.DrawTexture(new Rect(_pos.x + 118, _pos.y + 77, 66, 63), MedalSlotTexture);
 			if (PlayerPrefs.GetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Medal") > 2) {
-				GUI.DrawTexture(new Rect(_pos.x + 172, _pos.y + 77, (float)66, (float)63), GoldMedalTexture);
+				GUI.DrawTexture(new Rect(_pos.x + 172, _pos.y + 77, 66, 63), GoldMedalTexture);
 				nextMedal = 4;
-			} else GUI.DrawTexture(new Rect(_pos.x + 172, _pos.y + 77, (float)66, (float)63), MedalSlotTexture);
+			} else GUI.DrawTexture(new Rect(_pos.x + 172, _pos.y + 77, 66, 63), MedalSlotTexture);
 			if (PlayerPrefs.GetInt(WTReverseSlopesPropArray[slopeIdx].m_LevelName + " Medal") > 3) {
-				GUI.DrawTexture(new Rect(_pos.x + 226, _pos.y + 77, (float)66, (float)63), SuperMedalTexture);
+				GUI.DrawTexture(new Rect(_pos.x + 226, _pos.y + 77, 66, 63), SuperMedalTexture);
 				nextMedal = 5;
-			} else GUI.DrawTexture(new Rect(_pos.x + 226, _pos.y + 77, (float)66, (float)63), MedalSlotTexture);
+			} else GUI.DrawTexture(new Rect(_pos.x + 226, _pos.y + 77, 66, 63), MedalSlotTexture);
 			float medalTime = 0;
-			int medalCase = nextMedal;
-			if (medalCase == 1) {
-				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, (float)43, (float)42), BronzeMedalTexture);
+			if (nextMedal == 1) {
+				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, 43, 42), BronzeMedalTexture);
 				medalTime = GetMedalTime(nextMedal, WTReverseSlopesPropArray[slopeIdx].m_LevelName);
-			} else if (medalCase == 2) {
-				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, (float)43, (float)42), SilverMedalTexture);
+			} else if (nextMedal == 2) {
+				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, 43, 42), SilverMedalTexture);
 				medalTime = GetMedalTime(nextMedal, WTReverseSlopesPropArray[slopeIdx].m_LevelName);
-			} else if (medalCase == 3) {
-				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, (float)43, (float)42), GoldMedalTexture);
+			} else if (nextMedal == 3) {
+				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, 43, 42), GoldMedalTexture);
 				medalTime = GetMedalTime(nextMedal, WTReverseSlopesPropArray[slopeIdx].m_LevelName);
-			} else if (medalCase == 4) {
-				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, (float)43, (float)42), SuperMedalTexture);
+			} else if (nextMedal == 4) {
+				GUI.DrawTexture(new Rect(_pos.x + 300, _pos.y + 92, 43, 42), SuperMedalTexture);
 				medalTime = GetMedalTime(nextMedal, WTReverseSlopesPropArray[slopeIdx].m_LevelName);
-			} else if (medalCase == 5) medalTime = 0;
-			GUI.DrawTexture(new Rect(_pos.x + 208, _pos.y + 144, (float)205, (float)39), LocalTimeSlotTexture);
-			GUI.DrawTexture(new Rect(_pos.x + 185, _pos.y + 191, (float)217, (float)87), WorldRankingSlotsTexture);
+			} else if (nextMedal == 5) medalTime = 0;
+			GUI.DrawTexture(new Rect(_pos.x + 208, _pos.y + 144, 205, 39), LocalTimeSlotTexture);
+			GUI.DrawTexture(new Rect(_pos.x + 185, _pos.y + 191, 217, 87), WorldRankingSlotsTexture);
 			int totalSeconds = (int)medalTime;
 			int minutes = Mathf.FloorToInt(totalSeconds / 60);
 			int seconds = totalSeconds % 60;
@@ -117,7 +116,7 @@ public partial class MainMenuScript : MonoBehaviour {
 			// A click counts only on the centred card, and only while the scroll shift is under 4,
 			// so a drag is not read as a selection. The loaded level is m_nCurrentSlope while the
 			// event params use slopeIdx, so the two must refer to the same slope.
-			if (!(Mathf.Abs(m_nScrollShift) >= 4) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, (float)470, (float)295), string.Empty, TitleGUIStyle)) {
+			if (!(Mathf.Abs(m_nScrollShift) >= 4) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, 470, 295), string.Empty, TitleGUIStyle)) {
 				GetComponent<AudioSource>().PlayOneShot(TocSound);
 				m_fSlopeSelectionBtnAnimTimeElapsed = 0;
 				m_bSlopeSelectionBtnAnim = true;

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public partial class MainMenuScript : MonoBehaviour
@@ -406,7 +405,7 @@ public partial class MainMenuScript : MonoBehaviour
 			else
 				GUI.color = new Color(0,0,0,1);
 			MedalCount = Mathf.Min(m_nBronzeMedals, SlopesPropArray[_index].m_nBronze);
-			GUI.Label(new Rect(_posx - 105, 301, 100, 60), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(MedalCount.ToString(), "/"), SlopesPropArray[_index].m_nBronze.ToString()), MedalCountGUIStyle);
+			GUI.Label(new Rect(_posx - 105, 301, 100, 60), MedalCount.ToString() + "/" + SlopesPropArray[_index].m_nBronze.ToString(), MedalCountGUIStyle);
 		}
 		if(SlopesPropArray[_index].m_nSilver > 0)
 		{
@@ -417,7 +416,7 @@ public partial class MainMenuScript : MonoBehaviour
 			else
 				GUI.color = new Color(0,0,0,1);
 			MedalCount = Mathf.Min(m_nSilverMedals, SlopesPropArray[_index].m_nSilver);
-			GUI.Label(new Rect(_posx - 105, 346, 100, 60), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(MedalCount.ToString(), "/"), SlopesPropArray[_index].m_nSilver.ToString()), MedalCountGUIStyle);
+			GUI.Label(new Rect(_posx - 105, 346, 100, 60), MedalCount.ToString() + "/" + SlopesPropArray[_index].m_nSilver.ToString(), MedalCountGUIStyle);
 		}
 		if(SlopesPropArray[_index].m_nGold > 0)
 		{
@@ -428,7 +427,7 @@ public partial class MainMenuScript : MonoBehaviour
 			else
 				GUI.color = new Color(0,0,0,1);
 			MedalCount = Mathf.Min(m_nGoldMedals, SlopesPropArray[_index].m_nGold);
-			GUI.Label(new Rect(_posx - 105, 391, 100, 60), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(MedalCount.ToString(), "/"), SlopesPropArray[_index].m_nGold.ToString()), MedalCountGUIStyle);
+			GUI.Label(new Rect(_posx - 105, 391, 100, 60), MedalCount.ToString() + "/" + SlopesPropArray[_index].m_nGold.ToString(), MedalCountGUIStyle);
 		}
 		if(SlopesPropArray[_index].m_nSuper > 0)
 		{
@@ -439,7 +438,7 @@ public partial class MainMenuScript : MonoBehaviour
 			else
 				GUI.color = new Color(0,0,0,1);
 			MedalCount = Mathf.Min(m_nSuperMedals, SlopesPropArray[_index].m_nSuper);
-			GUI.Label(new Rect(_posx - 105, 436, 100, 60), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(MedalCount.ToString(), "/"), SlopesPropArray[_index].m_nSuper.ToString()), MedalCountGUIStyle);
+			GUI.Label(new Rect(_posx - 105, 436, 100, 60), MedalCount.ToString() + "/" + SlopesPropArray[_index].m_nSuper.ToString(), MedalCountGUIStyle);
 		}
 		// Reset the color so later GUI calls are not tinted.
 		GUI.color = new Color(1,1,1,1);

@@ -143,7 +143,7 @@ public partial class MainMenuScript : MonoBehaviour
     /// values are shared by every instance and survive a reload of the menu scene.
     /// </summary>
     [NonSerialized]
-    private static int m_nCurrentReplayYear = 0x7df;
+    private static int m_nCurrentReplayYear = 2015;
     private int m_nCurrentReplayEventNo;
     public GameObject[] Players;
     public int[] SkierSkinMap;
@@ -177,9 +177,9 @@ public partial class MainMenuScript : MonoBehaviour
     [NonSerialized]
     private static int m_nCurrentSlope;
     [NonSerialized]
-    private static int ACCELERATION_SKILL_PRICE = 0x5dc;
+    private static int ACCELERATION_SKILL_PRICE = 1500;
     [NonSerialized]
-    private static int AGILITY_SKILL_PRICE = 0x1388;
+    private static int AGILITY_SKILL_PRICE = 5000;
     [NonSerialized]
     private static int NORMAL_SPEED_SKILL_PRICE = 500;
     [NonSerialized]
@@ -323,7 +323,7 @@ public partial class MainMenuScript : MonoBehaviour
     {
         // This initial value is set in the constructor, so a value saved in the Inspector for the
         // serialized public field still overrides it when the object is loaded.
-        this.EventMaxPoints = 0x2710;
+        this.EventMaxPoints = 10000;
         // Holds four reward textures, all empty at construction. They are filled in later rather
         // than set in the Inspector.
         this.RewardsTextures = new Texture2D[] {null, null, null, null};
@@ -393,100 +393,96 @@ public partial class MainMenuScript : MonoBehaviour
     /// </summary>
     public static string GetLeaderBoardId(string _LevelName)
     {
-        // Stays null unless a name matches, so a failed lookup returns null rather than an empty
-        // string.
-        string str = null;
-        string str2 = _LevelName;
         // A null name skips every comparison and falls through to the null result.
-        if (str2 != null)
+        if (_LevelName != null)
         {
-            if (str2 == "DeadWood")
+            if (_LevelName == "DeadWood")
             {
                 return "LEADERBOARD_ID_DEADWOOD";
             }
-            if (str2 == "DoubleGate")
+            if (_LevelName == "DoubleGate")
             {
                 return "LEADERBOARD_ID_DOUBLEGATE";
             }
-            if (str2 == "Holiday")
+            if (_LevelName == "Holiday")
             {
                 return "LEADERBOARD_ID_HOLIDAY";
             }
-            if (str2 == "Special")
+            if (_LevelName == "Special")
             {
                 return "LEADERBOARD_ID_SPECIAL";
             }
-            if (str2 == "Forest")
+            if (_LevelName == "Forest")
             {
                 return "LEADERBOARD_ID_FOREST";
             }
-            if (str2 == "Station")
+            if (_LevelName == "Station")
             {
                 return "LEADERBOARD_ID_STATION";
             }
-            if (str2 == "RockyHill")
+            if (_LevelName == "RockyHill")
             {
                 return "LEADERBOARD_ID_ROCKYHILL";
             }
-            if (str2 == "StopGo")
+            if (_LevelName == "StopGo")
             {
                 return "LEADERBOARD_ID_STOPGO";
             }
-            if (str2 == "Autumn")
+            if (_LevelName == "Autumn")
             {
                 return "LEADERBOARD_ID_AUTUMN";
             }
-            if (str2 == "FirstRun")
+            if (_LevelName == "FirstRun")
             {
                 return "LEADERBOARD_ID_FIRSTRUN";
             }
-            if (str2 == "IceBite")
+            if (_LevelName == "IceBite")
             {
                 return "LEADERBOARD_ID_ICEBITE";
             }
-            if (str2 == "Canyon")
+            if (_LevelName == "Canyon")
             {
                 return "LEADERBOARD_ID_CANYON";
             }
-            if (str2 == "Ghost")
+            if (_LevelName == "Ghost")
             {
                 return "LEADERBOARD_ID_GHOST";
             }
-            if (str2 == "SnowPaddy")
+            if (_LevelName == "SnowPaddy")
             {
                 return "LEADERBOARD_ID_SNOWPADDY";
             }
-            if (str2 == "WhiteFlake")
+            if (_LevelName == "WhiteFlake")
             {
                 return "LEADERBOARD_ID_WHITEFLAKE";
             }
-            if (str2 == "HardCurve")
+            if (_LevelName == "HardCurve")
             {
                 return "LEADERBOARD_ID_HARDCURVE";
             }
-            if (str2 == "SuperG")
+            if (_LevelName == "SuperG")
             {
                 return "LEADERBOARD_ID_SUPERG";
             }
-            if (str2 == "MouseHole")
+            if (_LevelName == "MouseHole")
             {
                 return "LEADERBOARD_ID_MOUSEHOLE";
             }
-            if (str2 == "Corridor")
+            if (_LevelName == "Corridor")
             {
                 return "LEADERBOARD_ID_CORRIDOR";
             }
-            if (str2 == "DoubleLines")
+            if (_LevelName == "DoubleLines")
             {
                 return "LEADERBOARD_ID_DOUBLELINES";
             }
-            if (str2 == "DeadAhead")
+            if (_LevelName == "DeadAhead")
             {
                 return "LEADERBOARD_ID_DEADAHEAD";
             }
         }
         // Reached for a null or unmatched name. The result is null.
-        return str;
+        return null;
     }
 
     /// <summary>
@@ -593,24 +589,24 @@ public partial class MainMenuScript : MonoBehaviour
     /// </summary>
     public virtual string GetPlayerType(int _playerNo)
     {
-        string str = string.Empty;
+        string playerType = string.Empty;
         switch (_playerNo)
         {
             case 0:
-                str = "Skier";
+                playerType = "Skier";
                 break;
 
             case 1:
-                str = "Surfer";
+                playerType = "Surfer";
                 break;
 
             case 2:
-                str = "Sleigher";
+                playerType = "Sleigher";
                 break;
 
             default:
                 break;
         }
-        return str;
+        return playerType;
     }
 }

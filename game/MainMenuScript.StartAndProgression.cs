@@ -21,8 +21,8 @@ public partial class MainMenuScript : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		CoordRatioX = (float)Screen.width/(float)960;
-		CoordRatioY = (float)Screen.height/(float)640;
+		CoordRatioX = (float)Screen.width/960;
+		CoordRatioY = (float)Screen.height/640;
 		CoordRatio = CoordRatioX/CoordRatioY;
 
 		// The title splash and its fade drive this source's volume from Update.

@@ -291,7 +291,7 @@ public partial class MainMenuScript : MonoBehaviour
 			}
 			// Taps are accepted only on the centred card and only while the scroll offset is under
 			// 4, so a drag is not taken as a selection.
-			if (!(Mathf.Abs(m_nScrollShift) >= 4f) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, 470f, 295f), string.Empty, TitleGUIStyle))
+			if (!(Mathf.Abs(m_fScrollShift) >= 4f) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, 470f, 295f), string.Empty, TitleGUIStyle))
 			{
 				GetComponent<AudioSource>().PlayOneShot(TocSound);
 				m_fSlopeSelectionBtnAnimTimeElapsed = 0f;

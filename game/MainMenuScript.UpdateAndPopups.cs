@@ -99,7 +99,7 @@ public partial class MainMenuScript : MonoBehaviour
 				Touch atouch = Input.touches[0];
 				if(atouch.phase == TouchPhase.Began)
 				{
-					m_nScrollShift = 0;
+					m_fScrollShift = 0;
 					m_bSnaped = false;
 					m_bMoved = false;
 				}
@@ -111,19 +111,19 @@ public partial class MainMenuScript : MonoBehaviour
 					// range, and only while it keeps the same direction as the shift so far:
 					// leftward moves (below -3) need a shift of zero or less, rightward moves
 					// (above 3) need zero or more.
-					if(((m_nCurrentSlope != MaxSlopeNumber || atouch.deltaPosition.x > 0) && (m_nCurrentSlope != MinSlopeNumber || atouch.deltaPosition.x < 0)) && ((atouch.deltaPosition.x < -3 && m_nScrollShift <= 0) || (atouch.deltaPosition.x > 3 && m_nScrollShift >= 0)))
+					if(((m_nCurrentSlope != MaxSlopeNumber || atouch.deltaPosition.x > 0) && (m_nCurrentSlope != MinSlopeNumber || atouch.deltaPosition.x < 0)) && ((atouch.deltaPosition.x < -3 && m_fScrollShift <= 0) || (atouch.deltaPosition.x > 3 && m_fScrollShift >= 0)))
 					{
-						m_nScrollShift += ScrollShiftRatio * atouch.deltaPosition.x;
+						m_fScrollShift += ScrollShiftRatio * atouch.deltaPosition.x;
 						// A shift of 400 in either direction is one full slope. With a
 						// ScrollShiftRatio of 2, a 200-pixel drag snaps to the neighbouring slope,
 						// and m_bSnaped blocks any further change until a new touch begins.
-						if(Mathf.Abs(m_nScrollShift) >= 400)
+						if(Mathf.Abs(m_fScrollShift) >= 400)
 						{
 							m_bSnaped = true;
 							// A negative shift means a leftward drag, which moves to the next
 							// slope. Past the last slope it wraps to the first, unlike the arrow
 							// keys, which stop at the ends.
-							if(m_nScrollShift < 0)
+							if(m_fScrollShift < 0)
 							{
 								m_nCurrentSlope++;
 								if(m_nCurrentSlope == MaxSlopeNumber + 1)
@@ -138,36 +138,36 @@ public partial class MainMenuScript : MonoBehaviour
 						}
 					}
 				}
-				else if(atouch.phase == TouchPhase.Ended && !m_bSnaped && Mathf.Abs(m_nScrollShift) < 400 && Mathf.Abs(m_nScrollShift) > SCROLL_SHIFT_THRESHOLD)
+				else if(atouch.phase == TouchPhase.Ended && !m_bSnaped && Mathf.Abs(m_fScrollShift) < 400 && Mathf.Abs(m_fScrollShift) > SCROLL_SHIFT_THRESHOLD)
 					m_bAutoScroll = true;
 			}
 			else if(m_bAutoScroll)
-				if(Mathf.Abs(m_nScrollShift) < 400)
+				if(Mathf.Abs(m_fScrollShift) < 400)
 				{
-					if(m_nScrollShift < 0)
+					if(m_fScrollShift < 0)
 					{
-						m_nScrollShift -= Time.deltaTime * 1500;
-						if(m_nScrollShift <= -400)
+						m_fScrollShift -= Time.deltaTime * 1500;
+						if(m_fScrollShift <= -400)
 						{
 							m_bAutoScroll = false;
 							m_nCurrentSlope++;
 							if(m_nCurrentSlope == MaxSlopeNumber + 1)
 								m_nCurrentSlope = MinSlopeNumber;
-							m_nScrollShift = 0;
+							m_fScrollShift = 0;
 							m_bMoved = false;
 						}
 					}
-					else if(m_nScrollShift > 0)
+					else if(m_fScrollShift > 0)
 					{
-						m_nScrollShift += Time.deltaTime * 1500;
-						if(m_nScrollShift >= 400)
+						m_fScrollShift += Time.deltaTime * 1500;
+						if(m_fScrollShift >= 400)
 						{
 							m_bAutoScroll = false;
 							m_nCurrentSlope--;
 							if(m_nCurrentSlope < MinSlopeNumber)
 								m_nCurrentSlope = MaxSlopeNumber;
 
-							m_nScrollShift = 0;
+							m_fScrollShift = 0;
 							m_bMoved = false;
 						}
 					}
@@ -175,14 +175,14 @@ public partial class MainMenuScript : MonoBehaviour
 				else
 				{
 					m_bAutoScroll = false;
-					m_nScrollShift = 0;
+					m_fScrollShift = 0;
 					m_bMoved = false;
 				}
 			int NextScrolled = 0;
 			// Shifts no larger than SCROLL_SHIFT_THRESHOLD count as zero, so small jitter does not
 			// move the cards.
-			if(Mathf.Abs(m_nScrollShift) > SCROLL_SHIFT_THRESHOLD)
-				NextScrolled = (int)m_nScrollShift;
+			if(Mathf.Abs(m_fScrollShift) > SCROLL_SHIFT_THRESHOLD)
+				NextScrolled = (int)m_fScrollShift;
 			// Each visible slope card moves toward its neighbour's resting spot by |shift|/400.
 			// For example, a shift of -200 puts the middle card halfway to the Minus1 position.
 			if(NextScrolled < 0)

@@ -116,7 +116,7 @@ public partial class MainMenuScript : MonoBehaviour {
 			// A click counts only on the centred card, and only while the scroll shift is under 4,
 			// so a drag is not read as a selection. The loaded level is m_nCurrentSlope while the
 			// event params use slopeIdx, so the two must refer to the same slope.
-			if (!(Mathf.Abs(m_nScrollShift) >= 4) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, 470, 295), string.Empty, TitleGUIStyle)) {
+			if (!(Mathf.Abs(m_fScrollShift) >= 4) && _slopeIndex == m_nCurrentSlope && GUI.Button(new Rect(_pos.x, _pos.y, 470, 295), string.Empty, TitleGUIStyle)) {
 				GetComponent<AudioSource>().PlayOneShot(TocSound);
 				m_fSlopeSelectionBtnAnimTimeElapsed = 0;
 				m_bSlopeSelectionBtnAnim = true;

@@ -218,7 +218,7 @@ public partial class MainMenuScript : MonoBehaviour
     private static int m_nCurrentWTRSlope;
     [NonSerialized]
     private static int m_nCurrentCareerSlope;
-    private float m_nScrollShift;
+    private float m_fScrollShift;
     private Vector2 SlopeMinus2Pos;
     private Vector2 SlopeMinus1Pos;
     private Vector2 SlopeMiddlePos;

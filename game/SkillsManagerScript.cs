@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +21,6 @@ public class SkillsManagerScript
 
 	private SkillsManagerScript ()
 	{
-		SkillsManagerScript pSkillsManagerScript = this;
 		// The arrays hold three entries, so NB_PLAYERS must not be more than 3 or the loop runs
 		// past the end.
 		AccelerationSkillLevel = new int[3];
@@ -33,10 +31,10 @@ public class SkillsManagerScript
 		{
 			// A key that was never saved reads as 0, so a new profile starts every skill at level
 			// 0.
-			AccelerationSkillLevel[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("Acceleration Skill", pSkillsManagerScript.Postfix(i)));
-			AgilitySkillLevel[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("Agility Skill", pSkillsManagerScript.Postfix(i)));
-			NormalSpeedSkillLevel[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("Normal Speed Skill", pSkillsManagerScript.Postfix(i)));
-			ShussSpeedSkillLevel[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("Shuss Speed Skill", pSkillsManagerScript.Postfix(i)));
+			AccelerationSkillLevel[i] = PlayerPrefs.GetInt("Acceleration Skill" + Postfix(i));
+			AgilitySkillLevel[i] = PlayerPrefs.GetInt("Agility Skill" + Postfix(i));
+			NormalSpeedSkillLevel[i] = PlayerPrefs.GetInt("Normal Speed Skill" + Postfix(i));
+			ShussSpeedSkillLevel[i] = PlayerPrefs.GetInt("Shuss Speed Skill" + Postfix(i));
 		}
 	}
 
@@ -44,7 +42,7 @@ public class SkillsManagerScript
 	{
 		// Created lazily on first use and never reset, so the values loaded from PlayerPrefs are
 		// read only once per run.
-		if (RuntimeServices.EqualityOperator(Instance, null))
+		if (Instance == null)
 			Instance = new SkillsManagerScript();
 		return Instance;
 	}
@@ -55,10 +53,10 @@ public class SkillsManagerScript
 	/// </summary>
 	private string Postfix (int _playerNo)
 	{
-		string empty = string.Empty;
+		string postfix = string.Empty;
 		if (_playerNo > 0)
-			empty = _playerNo.ToString();
-		return empty;
+			postfix = _playerNo.ToString();
+		return postfix;
 	}
 
 	/// <summary>
@@ -67,17 +65,16 @@ public class SkillsManagerScript
 	/// </summary>
 	public virtual void DebugReset ()
 	{
-		SkillsManagerScript pSkillsManagerScript = this;
 		for (int i = 0; i < PlayerManagerScript.NB_PLAYERS; i++)
 		{
 			AccelerationSkillLevel[i] = 0;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Acceleration Skill", pSkillsManagerScript.Postfix(i)), 0);
+			PlayerPrefs.SetInt("Acceleration Skill" + Postfix(i), 0);
 			AgilitySkillLevel[i] = 0;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Agility Skill", pSkillsManagerScript.Postfix(i)), 0);
+			PlayerPrefs.SetInt("Agility Skill" + Postfix(i), 0);
 			NormalSpeedSkillLevel[i] = 0;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Normal Speed Skill", pSkillsManagerScript.Postfix(i)), 0);
+			PlayerPrefs.SetInt("Normal Speed Skill" + Postfix(i), 0);
 			ShussSpeedSkillLevel[i] = 0;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Shuss Speed Skill", pSkillsManagerScript.Postfix(i)), 0);
+			PlayerPrefs.SetInt("Shuss Speed Skill" + Postfix(i), 0);
 		}
 	}
 
@@ -607,65 +604,61 @@ public class SkillsManagerScript
 	/// </summary>
 	public virtual bool IncreaseAccelerationSkillLevel (int _playerNo)
 	{
-		int num;
+		bool increased;
 		if (AccelerationSkillLevel[_playerNo] < 5)
 		{
 			AccelerationSkillLevel[_playerNo] = AccelerationSkillLevel[_playerNo] + 1;
-			SkillsManagerScript pSkillsManagerScript = this;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Acceleration Skill", pSkillsManagerScript.Postfix(_playerNo)), AccelerationSkillLevel[_playerNo]);
+			PlayerPrefs.SetInt("Acceleration Skill" + Postfix(_playerNo), AccelerationSkillLevel[_playerNo]);
 			PlayerPrefs.Save();
-			num = 1;
+			increased = true;
 		}
 		else
-			num = 0;
-		return num != 0;
+			increased = false;
+		return increased;
 	}
 
 	public virtual bool IncreaseAgilitySkillLevel (int _playerNo)
 	{
-		int num;
+		bool increased;
 		if (AgilitySkillLevel[_playerNo] < 5)
 		{
 			AgilitySkillLevel[_playerNo] = AgilitySkillLevel[_playerNo] + 1;
-			SkillsManagerScript pSkillsManagerScript = this;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Agility Skill", pSkillsManagerScript.Postfix(_playerNo)), AgilitySkillLevel[_playerNo]);
+			PlayerPrefs.SetInt("Agility Skill" + Postfix(_playerNo), AgilitySkillLevel[_playerNo]);
 			PlayerPrefs.Save();
-			num = 1;
+			increased = true;
 		}
 		else
-			num = 0;
-		return num != 0;
+			increased = false;
+		return increased;
 	}
 
 	public virtual bool IncreaseNormalSpeedSkillLevel (int _playerNo)
 	{
-		int num;
+		bool increased;
 		if (NormalSpeedSkillLevel[_playerNo] < 5)
 		{
 			NormalSpeedSkillLevel[_playerNo] = NormalSpeedSkillLevel[_playerNo] + 1;
-			SkillsManagerScript pSkillsManagerScript = this;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Normal Speed Skill", pSkillsManagerScript.Postfix(_playerNo)), NormalSpeedSkillLevel[_playerNo]);
+			PlayerPrefs.SetInt("Normal Speed Skill" + Postfix(_playerNo), NormalSpeedSkillLevel[_playerNo]);
 			PlayerPrefs.Save();
-			num = 1;
+			increased = true;
 		}
 		else
-			num = 0;
-		return num != 0;
+			increased = false;
+		return increased;
 	}
 
 	public virtual bool IncreaseShussSpeedSkillLevel (int _playerNo)
 	{
-		int num;
+		bool increased;
 		if (ShussSpeedSkillLevel[_playerNo] < 5)
 		{
 			ShussSpeedSkillLevel[_playerNo] = ShussSpeedSkillLevel[_playerNo] + 1;
-			SkillsManagerScript pSkillsManagerScript = this;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("Shuss Speed Skill", pSkillsManagerScript.Postfix(_playerNo)), ShussSpeedSkillLevel[_playerNo]);
+			PlayerPrefs.SetInt("Shuss Speed Skill" + Postfix(_playerNo), ShussSpeedSkillLevel[_playerNo]);
 			PlayerPrefs.Save();
-			num = 1;
+			increased = true;
 		}
 		else
-			num = 0;
-		return num != 0;
+			increased = false;
+		return increased;
 	}
 }

@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Per-character purchase state; arrays sized for 11 skins, matching NB_SKINS.
 /// </summary>
@@ -76,7 +74,7 @@ public class PlayerManagerScript
 		{
 			PlayerData data = new PlayerData();
 			// Ownership is keyed only by presence; the stored value is never read.
-			if (UnityEngine.PlayerPrefs.HasKey(RuntimeServices.op_Addition("Buy Perso", i.ToString())))
+			if (UnityEngine.PlayerPrefs.HasKey("Buy Perso" + i.ToString()))
 			{
 				data.Purchased = true;
 			}
@@ -86,16 +84,16 @@ public class PlayerManagerScript
 			// PurchasePlayerSkin writes them.
 			for (int j = 1; j < data.NbSkins; j++)
 			{
-				if (UnityEngine.PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i.ToString()), "Skin"), j.ToString())))
+				if (UnityEngine.PlayerPrefs.HasKey("Player" + i.ToString() + "Skin" + j.ToString()))
 				{
 					data.PurchasedSkin[j] = true;
 				}
 				
 			}
 			
-			if (UnityEngine.PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i.ToString()), "CurrentSkin")))
+			if (UnityEngine.PlayerPrefs.HasKey("Player" + i.ToString() + "CurrentSkin"))
 			{
-				data.CurrentSkin = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i.ToString()), "CurrentSkin"));
+				data.CurrentSkin = UnityEngine.PlayerPrefs.GetInt("Player" + i.ToString() + "CurrentSkin");
 			}
 			
 			PlayerDataArray[i] = data;
@@ -105,7 +103,7 @@ public class PlayerManagerScript
 	
 	public static  PlayerManagerScript GetInstance()
 	{
-		if (RuntimeServices.EqualityOperator(PlayerManagerScript.Instance, null))
+		if (PlayerManagerScript.Instance == null)
 		{
 			PlayerManagerScript.Instance = new PlayerManagerScript();
 		}
@@ -131,7 +129,7 @@ public class PlayerManagerScript
 				UnityEngine.GameObject.Find("Surfer").SetActiveRecursively(false);
 				UnityEngine.GameObject.Find("Sleigher").SetActiveRecursively(false);
 				PlayerScr = (ControlSkierSCript)Player.GetComponent(typeof(ControlSkierSCript));
-				UnityEngine.Debug.Log(RuntimeServices.op_Addition("SKIER -- PlayerScr null: ", PlayerScr == null));
+				UnityEngine.Debug.Log("SKIER -- PlayerScr null: " + (PlayerScr == null));
 				break;
 			}
 			case 1:
@@ -189,18 +187,18 @@ public class PlayerManagerScript
 		// Starts at 1 so the free first character stays owned.
 		for (int i = 1; i < NB_PLAYERS; i++)
 		{
-			UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("Buy Perso", i.ToString()));
+			UnityEngine.PlayerPrefs.DeleteKey("Buy Perso" + i.ToString());
 			PlayerDataArray[i].Purchased = false;
 		}
 		for (int i = 0; i < NB_PLAYERS; i++)
 		{
 			for (int j = 1; j < PlayerDataArray[i].NbSkins; j++)
 			{
-				UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i.ToString()), "Skin"), j.ToString()));
+				UnityEngine.PlayerPrefs.DeleteKey("Player" + i.ToString() + "Skin" + j.ToString());
 				PlayerDataArray[i].PurchasedSkin[j] = false;
 			}
 			PlayerDataArray[i].CurrentSkin = 0;
-			UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i.ToString()), "CurrentSkin"));
+			UnityEngine.PlayerPrefs.DeleteKey("Player" + i.ToString() + "CurrentSkin");
 		}
 		UnityEngine.PlayerPrefs.DeleteKey("Character");
 	}
@@ -269,7 +267,7 @@ public class PlayerManagerScript
 	public virtual  void SetCurrentPlayer(object _currentPlayer)
 	{
 		// Throws if the boxed value is not an integer.
-		CurrentPlayer = RuntimeServices.UnboxInt32(_currentPlayer);
+		CurrentPlayer = (int)_currentPlayer;
 		UnityEngine.PlayerPrefs.SetInt("Character", CurrentPlayer);
 		UnityEngine.PlayerPrefs.Save();
 	}
@@ -308,7 +306,7 @@ public class PlayerManagerScript
 	public virtual  void PurchasePlayer(int _nPlayer)
 	{
 		this.PlayerDataArray[_nPlayer].Purchased = true;
-		UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("Buy Perso", _nPlayer.ToString()), 1);
+		UnityEngine.PlayerPrefs.SetInt("Buy Perso" + _nPlayer.ToString(), 1);
 		UnityEngine.PlayerPrefs.Save();
 		// A newly bought character always starts with its first skin.
 		this.SelectSkin(_nPlayer, 0);
@@ -330,7 +328,7 @@ public class PlayerManagerScript
 		// Takes a shop skin number and stores ownership under its texture id.
 		int SkinNoTex = SkinNoToSkinTexID(_nPlayer, _nSkin);
 		this.PlayerDataArray[_nPlayer].PurchasedSkin[SkinNoTex] = true;
-		UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", _nPlayer.ToString()), "Skin"), SkinNoTex.ToString()), 1);
+		UnityEngine.PlayerPrefs.SetInt("Player" + _nPlayer.ToString() + "Skin" + SkinNoTex.ToString(), 1);
 		UnityEngine.PlayerPrefs.Save();
 	}
 	
@@ -344,7 +342,7 @@ public class PlayerManagerScript
 	{
 		int texID = SkinNoToSkinTexID(_nPlayer, _nSkin);
 		this.PlayerDataArray[_nPlayer].CurrentSkin = texID;
-		UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", _nPlayer.ToString()), "CurrentSkin"), texID);
+		UnityEngine.PlayerPrefs.SetInt("Player" + _nPlayer.ToString() + "CurrentSkin", texID);
 		UnityEngine.PlayerPrefs.Save();
 	}
 	

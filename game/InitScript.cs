@@ -1,16 +1,15 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class InitScript : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		Debug.Log(RuntimeServices.op_Addition("WIDTH : ", Screen.width));
-		Debug.Log(RuntimeServices.op_Addition("HEIGHT : ", Screen.height));
-		Debug.Log(RuntimeServices.op_Addition("WIDTH 2 : ", Screen.width));
-		Debug.Log(RuntimeServices.op_Addition("HEIGHT 2 : ", Screen.height));
+		Debug.Log("WIDTH : " + Screen.width);
+		Debug.Log("HEIGHT : " + Screen.height);
+		Debug.Log("WIDTH 2 : " + Screen.width);
+		Debug.Log("HEIGHT 2 : " + Screen.height);
 		// The key is only created when missing, so a value already stored by the player is never
 		// overwritten.
 		if (!PlayerPrefs.HasKey("MSAA"))

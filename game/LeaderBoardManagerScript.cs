@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class LeaderBoardManagerScript
@@ -26,11 +25,11 @@ public class LeaderBoardManagerScript
 	{
 		// Every slot is filled before names are assigned, so no loop ever reaches a null entry.
 		LeaderBoards = new LeaderBoardData[NB_LEADERBOARDS];
-		int num = 0;
-		while (num < NB_LEADERBOARDS)
+		int i = 0;
+		while (i < NB_LEADERBOARDS)
 		{
-			LeaderBoards[num] = new LeaderBoardData();
-			num++;
+			LeaderBoards[i] = new LeaderBoardData();
+			i++;
 		}
 		LeaderBoards[0].sLevelName = "DeadWood";
 		LeaderBoards[0].sLeaderboardName = "YOUR_LEADERBOARD_ID_DEADWOOD";
@@ -76,21 +75,21 @@ public class LeaderBoardManagerScript
 		LeaderBoards[20].sLeaderboardName = "YOUR_LEADERBOARD_ID_DEADAHEAD";
 		LeaderBoards[21].sLevelName = "WorldTourEvent";
 		LeaderBoards[21].sLeaderboardName = "YOUR_LEADERBOARD_ID_WORLDTOUREVENT";
-		num = 0;
-		while (num < NB_LEADERBOARDS)
+		i = 0;
+		while (i < NB_LEADERBOARDS)
 		{
-			LeaderBoards[num].nRank = 0;
-			LeaderBoards[num].fTime = 0f;
-			LeaderBoards[num].fBestTime = 0f;
-			LeaderBoards[num].bRankDirty = true;
-			LeaderBoards[num].bTimeDirty = true;
-			LeaderBoards[num].bBestTimeDirty = true;
+			LeaderBoards[i].nRank = 0;
+			LeaderBoards[i].fTime = 0f;
+			LeaderBoards[i].fBestTime = 0f;
+			LeaderBoards[i].bRankDirty = true;
+			LeaderBoards[i].bTimeDirty = true;
+			LeaderBoards[i].bBestTimeDirty = true;
 			// The hashes are computed after the names are set, because the lookups depend on them.
 			// String.GetHashCode can collide, and a lookup returns the first slot whose hash
 			// matches.
-			LeaderBoards[num].nLevelNameHashCode = LeaderBoards[num].sLevelName.GetHashCode();
-			LeaderBoards[num].nLeaderboardNameHashCode = LeaderBoards[num].sLeaderboardName.GetHashCode();
-			num++;
+			LeaderBoards[i].nLevelNameHashCode = LeaderBoards[i].sLevelName.GetHashCode();
+			LeaderBoards[i].nLeaderboardNameHashCode = LeaderBoards[i].sLeaderboardName.GetHashCode();
+			i++;
 		}
 		Prime31.PlayGameServices.enableDebugLog(true);
 	}
@@ -99,7 +98,7 @@ public class LeaderBoardManagerScript
 	{
 		// The instance is created lazily on first use. There is no locking, so this assumes calls
 		// come from the main thread only.
-		if (RuntimeServices.EqualityOperator(Instance, null))
+		if (Instance == null)
 		{
 			Instance = new LeaderBoardManagerScript();
 		}
@@ -206,15 +205,15 @@ public class LeaderBoardManagerScript
 				Debug.Log("TIME SET --- " + LeaderBoards[i].sLevelName);
 				// Times are converted to whole milliseconds before comparing. For example, a
 				// stored 41.2345 s becomes 41235.
-				int num = Mathf.RoundToInt(PlayerPrefs.GetFloat(LeaderBoards[i].sLevelName + " Time") * 1000f);
-				int num2 = Mathf.RoundToInt(LeaderBoards[i].fTime * 1000f);
+				int savedMillis = Mathf.RoundToInt(PlayerPrefs.GetFloat(LeaderBoards[i].sLevelName + " Time") * 1000f);
+				int onlineMillis = Mathf.RoundToInt(LeaderBoards[i].fTime * 1000f);
 				// The local time is submitted only when one has been saved and the online time is
 				// slower. For example, saved 41235 against online 42000 submits 41235. A missing
 				// local time reads as 0 and is never submitted.
-				if (num > 0 && num2 > num)
+				if (savedMillis > 0 && onlineMillis > savedMillis)
 				{
-					Prime31.PlayGameServices.submitScore(LeaderBoards[i].sLeaderboardName, num, string.Empty);
-					Debug.Log("LEADERBOARD MGR: " + num2 + "   SAVED TIME: " + num);
+					Prime31.PlayGameServices.submitScore(LeaderBoards[i].sLeaderboardName, savedMillis, string.Empty);
+					Debug.Log("LEADERBOARD MGR: " + onlineMillis + "   SAVED TIME: " + savedMillis);
 				}
 			}
 		}

@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Plain singleton, not a component; reach it through GetInstance so every caller shares one
 /// connection target.
@@ -24,7 +22,7 @@ public class NetworkManagerScript
 	public static  NetworkManagerScript GetInstance()
 	{
 		// Created on first request; later calls return the same object.
-		if (RuntimeServices.EqualityOperator(NetworkManagerScript.Instance, null))
+		if (NetworkManagerScript.Instance == null)
 		{
 			NetworkManagerScript.Instance = new NetworkManagerScript();
 		}

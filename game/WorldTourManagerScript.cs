@@ -51,8 +51,8 @@ public class WorldTourManagerScript
 
     // World Tour Race
     int     WTR_MAX_POINTS_PER_EVENT;
-    int     WTR_fEventTimeMin; // The min time that you have to beat to get the max points, in seconds.
-    int     WTR_fEventTimeMax; // The max time that you have to complete the event in, to get any points, in seconds.
+    int     WTR_nEventTimeMin; // The min time that you have to beat to get the max points, in seconds.
+    int     WTR_nEventTimeMax; // The max time that you have to complete the event in, to get any points, in seconds.
     int     WTR_nEventPointsMultiplier; // The score multiplier for this event
 
     // Private constructor, no gift skin by default
@@ -265,21 +265,21 @@ public class WorldTourManagerScript
     // Gets the remaining time until the end of the event, in days
     public virtual int GetEventRemainingTime() 
     { 
-        int nSecs;
+        int nRemaining;
         // Event 7 returns -1 instead of a day count.
         if ( PlayerPrefs.GetInt("EventNo") == 7 ) // Secret level!
         {
-            nSecs = -1;
+            nRemaining = -1;
         }
         else
         {
             // Measured against local time. Dividing by MainMenuScript.SECS_PER_DAY truncates, so
             // partial days drop off and 1.9 days left shows as 1. A past end date gives 0.
-            nSecs = (int)EventEndDate.Subtract(DateTime.Now).TotalSeconds;
-            if (nSecs >=0) { nSecs = (int)(nSecs / MainMenuScript.SECS_PER_DAY); }
-            else { nSecs = 0; }
+            nRemaining = (int)EventEndDate.Subtract(DateTime.Now).TotalSeconds;
+            if (nRemaining >=0) { nRemaining = (int)(nRemaining / MainMenuScript.SECS_PER_DAY); }
+            else { nRemaining = 0; }
         }
-        return nSecs; 
+        return nRemaining; 
     }
 
     public virtual float GetBronzeMedalTime()
@@ -367,48 +367,48 @@ public class WorldTourManagerScript
             case eGift.eSuperStart5:
             {
                 // A missing count reads as 0, so the first grant stores exactly the bonus.
-                int i = PlayerPrefs.GetInt("SuperStart");
-                PlayerPrefs.SetInt("SuperStart", i+5 );
+                int count = PlayerPrefs.GetInt("SuperStart");
+                PlayerPrefs.SetInt("SuperStart", count+5 );
                 PlayerPrefs.Save();
                 gift = 2;
                 break;
             }
             case eGift.eSuperStart15:
             {
-                int i = PlayerPrefs.GetInt("SuperStart");
-                PlayerPrefs.SetInt("SuperStart", i+15 );
+                int count = PlayerPrefs.GetInt("SuperStart");
+                PlayerPrefs.SetInt("SuperStart", count+15 );
                 PlayerPrefs.Save();
                 gift = 2;
                 break;
             }
             case eGift.eSuperPerfect10:
             {
-                int i = PlayerPrefs.GetInt("PerfectPlus");
-                PlayerPrefs.SetInt("PerfectPlus", i + 10 );
+                int count = PlayerPrefs.GetInt("PerfectPlus");
+                PlayerPrefs.SetInt("PerfectPlus", count + 10 );
                 PlayerPrefs.Save();
                 gift = 3;
                 break;
             }
             case eGift.eSuperPerfect15:
             {
-                int i = PlayerPrefs.GetInt("PerfectPlus");
-                PlayerPrefs.SetInt("PerfectPlus", i + 15 );
+                int count = PlayerPrefs.GetInt("PerfectPlus");
+                PlayerPrefs.SetInt("PerfectPlus", count + 15 );
                 PlayerPrefs.Save();
                 gift = 3;
                 break;
             }
             case eGift.eShuss10:
             {
-                int i = PlayerPrefs.GetInt("Shuss");
-                PlayerPrefs.SetInt("Shuss", i + 10 );
+                int count = PlayerPrefs.GetInt("Shuss");
+                PlayerPrefs.SetInt("Shuss", count + 10 );
                 PlayerPrefs.Save();
                 gift = 4;
                 break;
             }
             case eGift.eShuss15:
             {
-                int i = PlayerPrefs.GetInt("Shuss");
-                PlayerPrefs.SetInt("Shuss", i + 15 );
+                int count = PlayerPrefs.GetInt("Shuss");
+                PlayerPrefs.SetInt("Shuss", count + 15 );
                 PlayerPrefs.Save();
                 gift = 4;
                 break;
@@ -505,8 +505,8 @@ public class WorldTourManagerScript
     {
         WTR_MAX_POINTS_PER_EVENT    = _maxPoints;
         // Times are stored as whole seconds, truncated, so 59.9 becomes 59.
-        WTR_fEventTimeMin           = (int) _timeMin;
-        WTR_fEventTimeMax           = (int) _timeMax;
+        WTR_nEventTimeMin           = (int) _timeMin;
+        WTR_nEventTimeMax           = (int) _timeMax;
         WTR_nEventPointsMultiplier  = multiplier;
     }
     /// <summary>
@@ -519,15 +519,15 @@ public class WorldTourManagerScript
 
         // points = 100 * (timemax - t) / (tmax - tmin);
 
-        if( _time <= WTR_fEventTimeMax )
+        if( _time <= WTR_nEventTimeMax )
         {
-            if( _time < WTR_fEventTimeMin ) // If the time is less than the min time - so win 100%
+            if( _time < WTR_nEventTimeMin ) // If the time is less than the min time - so win 100%
             {
                 pointspercent = WTR_MAX_POINTS_PER_EVENT;
             }
             else // Scale between min and max time
             {
-                pointspercent = (int)( (WTR_fEventTimeMax - _time) / (WTR_fEventTimeMax - WTR_fEventTimeMin) * WTR_MAX_POINTS_PER_EVENT );
+                pointspercent = (int)( (WTR_nEventTimeMax - _time) / (WTR_nEventTimeMax - WTR_nEventTimeMin) * WTR_MAX_POINTS_PER_EVENT );
             }
         }
         else
@@ -536,7 +536,7 @@ public class WorldTourManagerScript
         }
 
         // Apply the multiplier
-        return (int)( WTR_nEventPointsMultiplier * pointspercent);
+        return( WTR_nEventPointsMultiplier * pointspercent);
     }
 
     // Sets the end time for a race, updates the stats

@@ -16,7 +16,7 @@ public class AnimatedCoinSpriteScript : MonoBehaviour
 	public virtual  void Awake()
 	{
 		// Tilts the sprite 55 degrees about its local X axis so it faces the tilted camera.
-		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		transform.RotateAround(transform.position,new Vector3(1f, 0f, 0f),-55f);
 		Shadow = transform.Find("ShadowSprite");
 	}
 	public virtual  void OnTriggerEnter(Collider other)
@@ -49,7 +49,7 @@ public class AnimatedCoinSpriteScript : MonoBehaviour
 			return;
 		}
 		TimeElapsedScinceLastChange += Time.deltaTime;
-		if (TimeElapsedScinceLastChange >= (float)0.1f)
+		if (TimeElapsedScinceLastChange >= 0.1f)
 		{
 			TimeElapsedScinceLastChange = 0;
 			CurrentIndex++;
@@ -61,7 +61,7 @@ public class AnimatedCoinSpriteScript : MonoBehaviour
 					CurrentIndex = 0;
 				}
 			}
-			else if (CurrentIndex == ((Array)Sprites).Length)
+			else if (CurrentIndex == Sprites.Length)
 			{
 				CurrentIndex = 0;
 				bExplosion = false;

@@ -10,18 +10,18 @@ public class AnimatedCoinSpriteScriptNEW : MonoBehaviour
 	public int NbCoins = 1;
 	private Vector2[] TexOffset = new Vector2[]
 {
-new Vector2((float)0.8, (float)0.2), 
-new Vector2((float)0.8, (float)0.2), 
-new Vector2((float)0.8, (float)0.2), 
-new Vector2((float)0.8, (float)0.2), 
-new Vector2((float)0.8, (float)0.2), 
-new Vector2((float)0.8, (float)0.4), 
-new Vector2((float)0.4, (float)0.2), 
-new Vector2((float)0.2, (float)0.4), 
-new Vector2((float)0.6, (float)0.8), 
-new Vector2((float)0, (float)0), 
-new Vector2((float)0, (float)0.2), 
-new Vector2((float)0, (float)0.4)
+new Vector2(0.8f, 0.2f), 
+new Vector2(0.8f, 0.2f), 
+new Vector2(0.8f, 0.2f), 
+new Vector2(0.8f, 0.2f), 
+new Vector2(0.8f, 0.2f), 
+new Vector2(0.8f, 0.4f), 
+new Vector2(0.4f, 0.2f), 
+new Vector2(0.2f, 0.4f), 
+new Vector2(0.6f, 0.8f), 
+new Vector2(0f, 0f), 
+new Vector2(0f, 0.2f), 
+new Vector2(0f, 0.4f)
 };
 	private float TimeElapsedScinceLastChange;
 	private int CurrentIndex;
@@ -31,7 +31,7 @@ new Vector2((float)0, (float)0.4)
 	public virtual  void Awake()
 	{
 		// Tilts the sprite 55 degrees about its local X axis so it faces the tilted camera.
-		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		transform.RotateAround(transform.position,new Vector3(1f, 0f, 0f),-55f);
 		Shadow = transform.Find("ShadowSprite");
 		Coll = (BoxCollider)GetComponent(typeof(BoxCollider));
 		// The collider is live only while the coin is on screen, so coins out of view can't be
@@ -85,13 +85,13 @@ new Vector2((float)0, (float)0.4)
 		else
 		{
 			TimeElapsedScinceLastChange += Time.deltaTime;
-			if (TimeElapsedScinceLastChange >= (float)0.1f)
+			if (TimeElapsedScinceLastChange >= 0.1f)
 			{
 				TimeElapsedScinceLastChange = 0;
 				CurrentIndex++;
 				// Reaching the array length means the last burst frame has shown; index 0 is reset
 				// so reactivation starts clean.
-				if (CurrentIndex == ((Array)TexOffset).Length)
+				if (CurrentIndex == TexOffset.Length)
 				{
 					CurrentIndex = 0;
 					bExplosion = false;

@@ -12,7 +12,7 @@ public class AnimatedSpriteOneShotScript : MonoBehaviour
 	private bool AnimOn;
 	public virtual  void Awake()
 	{
-		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		transform.RotateAround(transform.position,new Vector3(1f, 0f, 0f),-55f);
 		CurrentIndex = 0;
 		GetComponent<Renderer>().material.mainTexture = null;
 		// Hidden until StartAnim; Sprites must not be empty or StartAnim throws on index 0.
@@ -32,13 +32,13 @@ public class AnimatedSpriteOneShotScript : MonoBehaviour
 			return;
 		}
 		TimeElapsedScinceLastChange += Time.deltaTime;
-		if (TimeElapsedScinceLastChange >= (float)0.1f)
+		if (TimeElapsedScinceLastChange >= 0.1f)
 		{
 			TimeElapsedScinceLastChange = 0;
 			CurrentIndex++;
 			// After the last frame the renderer is cleared and hidden; with five sprites the run
 			// lasts about 0.5 s.
-			if (CurrentIndex == ((Array)Sprites).Length)
+			if (CurrentIndex == Sprites.Length)
 			{
 				GetComponent<Renderer>().material.mainTexture = null;
 				GetComponent<Renderer>().enabled = false;

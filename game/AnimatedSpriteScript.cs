@@ -11,10 +11,10 @@ public class AnimatedSpriteScript : MonoBehaviour
 	private int CurrentIndex;
 	public virtual  void Awake()
 	{
-		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		transform.RotateAround(transform.position,new Vector3(1f, 0f, 0f),-55f);
 		// Range with int bounds excludes the upper value, so the index stays valid; an empty array
 		// would fail later in Update.
-		CurrentIndex = UnityEngine.Random.Range(0, ((Array)Sprites).Length);
+		CurrentIndex = UnityEngine.Random.Range(0, Sprites.Length);
 	}
 	public virtual  void OnBecameVisible()
 	{
@@ -30,11 +30,11 @@ public class AnimatedSpriteScript : MonoBehaviour
 			return;
 		}
 		TimeElapsedScinceLastChange += Time.deltaTime;
-		if (TimeElapsedScinceLastChange >= (float)0.1f)
+		if (TimeElapsedScinceLastChange >= 0.1f)
 		{
 			TimeElapsedScinceLastChange = 0;
 			CurrentIndex++;
-			if (CurrentIndex == ((Array)Sprites).Length)
+			if (CurrentIndex == Sprites.Length)
 			{
 				CurrentIndex = 0;
 			}

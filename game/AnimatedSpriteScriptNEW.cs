@@ -12,7 +12,7 @@ public class AnimatedSpriteScriptNEW : MonoBehaviour
 	public virtual  void Awake()
 	{
 		// Range with int bounds excludes the upper value, so the index stays valid.
-		CurrentIndex = UnityEngine.Random.Range(0, ((Array)TexOffset).Length);
+		CurrentIndex = UnityEngine.Random.Range(0, TexOffset.Length);
 	}
 	public virtual  void OnBecameVisible()
 	{
@@ -27,11 +27,11 @@ public class AnimatedSpriteScriptNEW : MonoBehaviour
 			return;
 		}
 		TimeElapsedScinceLastChange += Time.deltaTime;
-		if (TimeElapsedScinceLastChange >= (float)0.1f)
+		if (TimeElapsedScinceLastChange >= 0.1f)
 		{
 			TimeElapsedScinceLastChange = 0;
 			CurrentIndex++;
-			if (CurrentIndex == ((Array)TexOffset).Length)
+			if (CurrentIndex == TexOffset.Length)
 			{
 				CurrentIndex = 0;
 			}

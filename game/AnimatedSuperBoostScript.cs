@@ -20,7 +20,7 @@ public class AnimatedSuperBoostScript : MonoBehaviour
 	private BoxCollider Coll;
 	public virtual  void Awake()
 	{
-		transform.RotateAround(transform.position,new Vector3((float)1, (float)0, (float)0),- (float)55);
+		transform.RotateAround(transform.position,new Vector3(1f, 0f, 0f),-55f);
 		// The start position and parent are kept so the pickup can be put back after it has
 		// followed the player.
 		BoostPosition = transform.position;
@@ -63,7 +63,7 @@ public class AnimatedSuperBoostScript : MonoBehaviour
 			return;
 		}
 		TimeElapsedScinceLastChange += Time.deltaTime;
-		if (((TimeElapsedScinceLastChange >= (float)0.1f)))
+		if (TimeElapsedScinceLastChange >= 0.1f)
 		{
 			TimeElapsedScinceLastChange = 0;
 			CurrentIndex++;
@@ -79,7 +79,7 @@ public class AnimatedSuperBoostScript : MonoBehaviour
 				// The parent here is the player, so this writes the player's position onto the
 				// player's own transform each frame.
 				transform.parent.position = PlayerManagerScript.GetInstance().GetPlayer().transform.position;
-				if (CurrentIndex == ((Array)TexOffset).Length)
+				if (CurrentIndex == TexOffset.Length)
 				{
 					CurrentIndex = 0;
 					bExplosion = false;

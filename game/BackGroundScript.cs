@@ -10,16 +10,14 @@ public class BackGroundScript : UnityEngine.MonoBehaviour {
 	 */
 	public virtual void Awake()
 	{
-		float _width = Screen.width;
-		float Width = _width;
-		float _height = Screen.height;
-		float Height = _height;
-		var ratio = Width / Height;
+		float width = Screen.width;
+		float height = Screen.height;
+		var ratio = width / height;
 		// Wider screens move the background nearer. A ratio of 4:3 gives z of about 52.0, and 16:9
 		// gives about 44.0.
-		var xy = -17.937f * ratio + 75.91f;
-		Vector3 _sztemp8 = transform.position;
-		_sztemp8.z = xy;
-		transform.position = _sztemp8;
+		var z = -17.937f * ratio + 75.91f;
+		Vector3 position = transform.position;
+		position.z = z;
+		transform.position = position;
 	}
 }

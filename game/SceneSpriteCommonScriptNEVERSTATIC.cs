@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -17,10 +16,10 @@ public class SceneSpriteCommonScriptNEVERSTATIC : MonoBehaviour
 		// this runs once, so do not repeat it elsewhere.
 		transform.RotateAround(transform.position, new Vector3(1f, 0f, 0f), -55f);
 		scr = PlayerManagerScript.GetInstance().GetScript();
-		coll = (Collider) ((Component) transform).GetComponent(typeof(Collider));
+		coll = (Collider) transform.GetComponent(typeof(Collider));
 		// Records whether the collider started enabled, so the visibility callbacks never switch
 		// on one that was off from the start.
-		if ((bool) coll)
+		if (coll)
 			collEnabled = coll.enabled;
 	}
 

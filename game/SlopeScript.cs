@@ -5,7 +5,7 @@ using UnityEngine;
 public class SlopeScript : MonoBehaviour
 {
 	/// <summary>
-	/// Empty hook. Removing it changes nothing in the code shown here.
+	/// Empty hook. Removing it changes nothing in the game.
 	/// </summary>
 	public virtual void Awake ()
 	{

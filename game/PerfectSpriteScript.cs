@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Overlay that plays the perfect or perfect-plus sprite strip above the skier once, then hides.
 /// </summary>

@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// One gate pole: detects pole hits by raycast and plays hit or perfect frames from a texture
 /// atlas.

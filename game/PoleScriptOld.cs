@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Same pole logic as PoleScript but swaps whole textures from PerfectSprites instead of atlas
 /// offsets.

@@ -59,82 +59,64 @@ public class GateScript : MonoBehaviour
             Skierscr = PlayerManagerScript.GetInstance().GetScript();
         }
 
-        Vector3 newPosition1;
         // Each pole sits half the gate width from the gate centre, turned by GateAngle degrees.
         // With width 10 and angle 0 the left pole lands at x - 5 and the right at x + 5. With
         // angle 90 both keep the centre x, and the left pole sits 5 above in y while the right
         // sits 5 below.
-        float leftPole = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-        newPosition1 = LeftPole.position;
-        float newPosition1x = newPosition1.x = leftPole;
-        Vector3 localVector3 = LeftPole.position = newPosition1;
+        Vector3 position = LeftPole.position;
+        position.x = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+        LeftPole.position = position;
 
         //left pole on Z
-        Vector3 newPosition0;
         // The left pole is raised in y while the right is lowered, so the two poles stay on
         // opposite sides of the centre along the tilted line. Despite the Z comments, only y is
         // written.
-        float leftPole0 = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-        newPosition0 = LeftPole.position;
-        float newPosition0y = newPosition0.y = leftPole0;
-        Vector3 localVector2 = LeftPole.position = newPosition0;
+        position = LeftPole.position;
+        position.y = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+        LeftPole.position = position;
 
 
         //right pole on X
-        Vector3 newPosition;
-        float rightPole = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-        newPosition = RightPole.position;
-        float newPositionx = newPosition.x = rightPole;
-        Vector3 localVector3s2 = RightPole.position = newPosition;
+        position = RightPole.position;
+        position.x = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+        RightPole.position = position;
 
         //right pole on Z
-        Vector3 newPositions1;
-        float rightPole1 = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-        newPositions1 = RightPole.position;
-        float newPositiony = newPositions1.y = rightPole1;
-        Vector3 localVector2s2 = RightPole.position = newPositions1;
+        position = RightPole.position;
+        position.y = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+        RightPole.position = position;
 
         //Shade pole on x
-        Vector3 newPositions2;
         // The shadows take exactly the same offsets as their poles, so they stay under them when
         // width or angle change.
-        float shadeLeftPole = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-        newPositions2 = ShadeLeftPole.position;
-        float newPositionxx = newPositions2.x = shadeLeftPole;
-        Vector3 localVector3s3 = ShadeLeftPole.position = newPositions2;
+        position = ShadeLeftPole.position;
+        position.x = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+        ShadeLeftPole.position = position;
 
         //Shadw pole on Z
-        Vector3 newPositions3;
-        float shadeLeftPole1 = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-        newPositions3 = ShadeLeftPole.position;
-        float newPositionyy = newPositions3.y = shadeLeftPole1;
-        Vector3 localVector2s3 = ShadeLeftPole.position = newPositions3;
+        position = ShadeLeftPole.position;
+        position.y = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+        ShadeLeftPole.position = position;
 
         //Shade pole on x
-        Vector3 newPositions4;
-        float shadeRightPole = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-        newPositions4 = ShadeRightPole.position;
-        float newPositionxxx = newPositions4.x = shadeRightPole;
-        Vector3 localVector3s4 = ShadeRightPole.position = newPositions4;
+        position = ShadeRightPole.position;
+        position.x = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+        ShadeRightPole.position = position;
 
         //Shade pole on Z
-        Vector3 newPositions5;
-        float shadeRightPole1 = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-        newPositions5 = ShadeRightPole.position;
-        float newPositionyyy = newPositions5.y = shadeRightPole1;
-        Vector3 localVector2s4 = ShadeRightPole.position = newPositions5;
+        position = ShadeRightPole.position;
+        position.y = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+        ShadeRightPole.position = position;
 
         // Set the innercollider to the middle of the gate
         InnerGateCollider = transform.Find("InnerCollider");
 
 
-        Vector3 newSize;
-        float width = GateWidth;
         // BoxCollider.size is a struct, so it is copied, changed and assigned back. Only x takes
         // the gate width, while y and z keep their values from the scene.
-        newSize = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size;
-        float newWidthPosition = newSize.x = width;
-        Vector3 localGateSize = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size = newSize;
+        Vector3 size = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size;
+        size.x = GateWidth;
+        ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size = size;
 
         // Set the new rotation
         InnerGateCollider.rotation = Quaternion.AngleAxis(-GateAngle, new Vector3(0, 0, 1));
@@ -218,70 +200,52 @@ public class GateScript : MonoBehaviour
         if (!Application.isPlaying)
         {
             //left pole on X
-            Vector3 newPosition1;
-            float leftPole = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-            newPosition1 = LeftPole.position;
-            float newPosition1x = newPosition1.x = leftPole;
-            Vector3 localVector3 = LeftPole.position = newPosition1;
+            Vector3 position = LeftPole.position;
+            position.x = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+            LeftPole.position = position;
 
             //left pole on Z
-            Vector3 newPosition0;
-            float leftPole0 = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-            newPosition0 = LeftPole.position;
-            float newPosition0y = newPosition0.y = leftPole0;
-            Vector3 localVector2 = LeftPole.position = newPosition0;
+            position = LeftPole.position;
+            position.y = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+            LeftPole.position = position;
 
             //right pole on X
-            Vector3 newPosition;
-            float rightPole = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-            newPosition = RightPole.position;
-            float newPositionx = newPosition.x = rightPole;
-            Vector3 localVector3s2 = RightPole.position = newPosition;
+            position = RightPole.position;
+            position.x = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+            RightPole.position = position;
 
             //right pole on Z
-            Vector3 newPositions1;
-            float rightPole1 = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-            newPositions1 = RightPole.position;
-            float newPositiony = newPositions1.y = rightPole1;
-            Vector3 localVector2s2 = RightPole.position = newPositions1;
+            position = RightPole.position;
+            position.y = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+            RightPole.position = position;
 
             //Shade left pole on X
-            Vector3 newPositions2;
-            float shadeLeftPole = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-            newPositions2 = ShadeLeftPole.position;
-            float newPositionxx = newPositions2.x = shadeLeftPole;
-            Vector3 localVector3s3 = ShadeLeftPole.position = newPositions2;
+            position = ShadeLeftPole.position;
+            position.x = transform.position.x - GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+            ShadeLeftPole.position = position;
 
             //Shade left pole on Z
-            Vector3 newPositions3;
-            float shadeLeftPole1 = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-            newPositions3 = ShadeLeftPole.position;
-            float newPositionyy = newPositions3.y = shadeLeftPole1;
-            Vector3 localVector2s3 = ShadeLeftPole.position = newPositions3;
+            position = ShadeLeftPole.position;
+            position.y = transform.position.y + GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+            ShadeLeftPole.position = position;
 
             //Shade right pole on X
-            Vector3 newPositions4;
-            float shadeRightPole = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
-            newPositions4 = ShadeRightPole.position;
-            float newPositionxxx = newPositions4.x = shadeRightPole;
-            Vector3 localVector3s4 = ShadeRightPole.position = newPositions4;
+            position = ShadeRightPole.position;
+            position.x = transform.position.x + GateWidth * 0.5F * Mathf.Cos(GateAngle * PI / 180.0F);
+            ShadeRightPole.position = position;
 
             //Shade right pole on Z
-            Vector3 newPositions5;
-            float shadeRightPole1 = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
-            newPositions5 = ShadeRightPole.position;
-            float newPositionyyy = newPositions5.y = shadeRightPole1;
-            Vector3 localVector2s4 = ShadeRightPole.position = newPositions5;
+            position = ShadeRightPole.position;
+            position.y = transform.position.y - GateWidth * 0.5F * Mathf.Sin(GateAngle * PI / 180.0F);
+            ShadeRightPole.position = position;
 
             // Set the innercollider to the middle of the gate
 
             InnerGateCollider = transform.Find("InnerCollider");
 
-            Vector3 newSize;
-            float width = GateWidth;
-            newSize = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size;
-            float newWidthPosition = newSize.x = width;
-            Vector3 localGateSize = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size = newSize;
+            Vector3 size = ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size;
+            size.x = GateWidth;
+            ((BoxCollider)InnerGateCollider.gameObject.GetComponent(typeof(BoxCollider))).size = size;
 
             // Set the new rotation
             InnerGateCollider.rotation = Quaternion.AngleAxis(-GateAngle, new Vector3(0, 0, 1));

@@ -10,7 +10,7 @@ public class GateScript : MonoBehaviour
     /// </summary>
     private Transform SkierTransform;
     private ControlSkierSCript Skierscr;
-    private InnerColliderScript scr;
+    private InnerColliderScript InnerCollScr;
     private static float PI = 3.1415926F;
 
     private Transform LeftPole;
@@ -121,7 +121,7 @@ public class GateScript : MonoBehaviour
         // Set the new rotation
         InnerGateCollider.rotation = Quaternion.AngleAxis(-GateAngle, new Vector3(0, 0, 1));
 
-        scr = (InnerColliderScript)InnerGateCollider.GetComponent(typeof(InnerColliderScript));
+        InnerCollScr = (InnerColliderScript)InnerGateCollider.GetComponent(typeof(InnerColliderScript));
 
         // The -55 degree tilt around x is applied only in play mode, so the editor shows the poles
         // upright. Because it is relative, it is applied once per Awake.
@@ -142,7 +142,7 @@ public class GateScript : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        scr.Reset();
+        InnerCollScr.Reset();
         bPassed = false;
         bLeftIndicDone = false;
         bRightIndicDone = false;
@@ -157,7 +157,7 @@ public class GateScript : MonoBehaviour
     /// </summary>
     public bool IsGatePassed()
     {
-        bool passed = scr.IsPassed();
+        bool passed = InnerCollScr.IsPassed();
 
         if (!passed == true)
         {
@@ -168,7 +168,7 @@ public class GateScript : MonoBehaviour
 
     public void SetPassed()
     {
-        scr.SetPassed();
+        InnerCollScr.SetPassed();
     }
 
     public bool IsLeftIndicDone()
@@ -250,7 +250,7 @@ public class GateScript : MonoBehaviour
             // Set the new rotation
             InnerGateCollider.rotation = Quaternion.AngleAxis(-GateAngle, new Vector3(0, 0, 1));
         }
-        else if (Skierscr.IsPlaying() == true && scr.IsPassed() == false && MissedGate == false)
+        else if (Skierscr.IsPlaying() == true && InnerCollScr.IsPassed() == false && MissedGate == false)
         {
             //Skier has gone passed a gate without tag the gate. 
             if (SkierTransform.position.y < LeftPole.position.y - 3)

@@ -23,13 +23,9 @@ public class PerfectSpriteScript : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		// Forces z to 0 so the sprite sits on the same plane regardless of where it was placed.
-		float _zFloat = 0;
-		UnityEngine.Vector3 _position = transform.position;
-		float _z;
-		_z = _zFloat;
-		_position.z = _z;
-		UnityEngine.Vector3 _value;
-		transform.position = _value = _position;
+		UnityEngine.Vector3 position = transform.position;
+		position.z = 0;
+		transform.position = position;
 		(GetComponent(typeof(UnityEngine.Renderer)) as UnityEngine.Renderer).enabled = false;
 		// Starts on with the renderer hidden, so Update steps frames until the strip ends and then
 		// stays off until ShowPerfect.
@@ -70,19 +66,12 @@ public class PerfectSpriteScript : UnityEngine.MonoBehaviour
 			
 			// Follows the skier every frame, offset upward by Shift, which stays 0 unless set
 			// elsewhere.
-			float _xFloat = SkierTransform.position.x;
-			UnityEngine.Vector3 _position = transform.position;
-			float _x;
-			UnityEngine.Vector3 _value;
-			_x = _xFloat;
-			_position.x = _x;
-			transform.position = _value = _position;
-			float _yFloat = SkierTransform.position.y + Shift;
-			_position = transform.position;
-			float _y;
-			_y = _yFloat;
-			_position.y = _y;
-			transform.position = _value = _position;
+			UnityEngine.Vector3 position = transform.position;
+			position.x = SkierTransform.position.x;
+			transform.position = position;
+			position = transform.position;
+			position.y = SkierTransform.position.y + Shift;
+			transform.position = position;
 			if (bPerfectPlus)
 			{
 				(GetComponent(typeof(UnityEngine.Renderer)) as UnityEngine.Renderer).material.mainTexture = this.PerfectPlusSpritesArray[CurrentIndex];

@@ -16,7 +16,7 @@ public class GhostManagerScript
     }
 
     ArrayList GhostRecordArray, GhostReplayArray;
-    static float KEY_FREQUENCY = 0.1f;
+    static float KEY_INTERVAL = 0.1f;
 
     float m_fLastKeyTime;
     int m_nReplayCurrentKeyIndex;
@@ -62,7 +62,7 @@ public class GhostManagerScript
 
     public void AddKey(float _racetime, float _animtime, Vector3 _playerpos, int _animtype)
     {
-        GhostKey tmpKey = new GhostKey();
+        GhostKey key = new GhostKey();
 
         // Race time minus accumulated missed-gate penalties, so a penalised run and its recording
         // share one clock.
@@ -70,19 +70,19 @@ public class GhostManagerScript
 
         // Throttles recording to at most one key per 0.1 s; e.g. calls at 0.95 and 1.02 after a
         // key at 0.9 give only the one at 1.02.
-        if (time - m_fLastKeyTime < KEY_FREQUENCY)
+        if (time - m_fLastKeyTime < KEY_INTERVAL)
             return;
 
-        tmpKey.m_raceTime = time;
-        tmpKey.m_animType = _animtype;
-        tmpKey.m_animTime = _animtime;
-        tmpKey.m_posx = _playerpos.x;
-        tmpKey.m_posy = _playerpos.y;
-        tmpKey.m_posz = _playerpos.z; ;
+        key.m_raceTime = time;
+        key.m_animType = _animtype;
+        key.m_animTime = _animtime;
+        key.m_posx = _playerpos.x;
+        key.m_posy = _playerpos.y;
+        key.m_posz = _playerpos.z;
 
         m_fLastKeyTime = time;
 
-        GhostRecordArray.Add(tmpKey);
+        GhostRecordArray.Add(key);
     }
 
     public bool GhostInterpolate(float _racetime)
@@ -115,10 +115,10 @@ public class GhostManagerScript
 
         // Fraction of the way from curKey to nextKey; e.g. keys at 1.0 and 1.1 with time 1.05 give
         // 0.5. Two keys with equal times would divide by zero.
-        float pos = (time - curKey.m_raceTime) / (nextKey.m_raceTime - curKey.m_raceTime);
-        m_vCurrentPosition.x = Mathf.Lerp(curKey.m_posx, nextKey.m_posx, pos);
-        m_vCurrentPosition.y = Mathf.Lerp(curKey.m_posy, nextKey.m_posy, pos);
-        m_vCurrentPosition.z = Mathf.Lerp(curKey.m_posz, nextKey.m_posz, pos);
+        float fraction = (time - curKey.m_raceTime) / (nextKey.m_raceTime - curKey.m_raceTime);
+        m_vCurrentPosition.x = Mathf.Lerp(curKey.m_posx, nextKey.m_posx, fraction);
+        m_vCurrentPosition.y = Mathf.Lerp(curKey.m_posy, nextKey.m_posy, fraction);
+        m_vCurrentPosition.z = Mathf.Lerp(curKey.m_posz, nextKey.m_posz, fraction);
 
         // Entering a move from type 0 starts the new animation at its beginning instead of
         // blending the stored times of two different clips.
@@ -129,7 +129,7 @@ public class GhostManagerScript
         }
         else
         {
-            m_fCurrentAnimTime = Mathf.Lerp(curKey.m_animTime, nextKey.m_animTime, pos);
+            m_fCurrentAnimTime = Mathf.Lerp(curKey.m_animTime, nextKey.m_animTime, fraction);
             m_nCurrentAnimType = curKey.m_animType;
         }
         
@@ -207,30 +207,30 @@ public class GhostManagerScript
     /// </summary>
     public void SaveGhost()
     {
-        FileStream daFileStream = File.Create(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat");
-        using BinaryWriter daBinaryWriter = new BinaryWriter(daFileStream);  // closed too when a write throws
+        FileStream fileStream = File.Create(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat");
+        using BinaryWriter writer = new BinaryWriter(fileStream);  // closed too when a write throws
 
         // The recorded run becomes the replay at once, so the new ghost is used without reloading.
         GhostReplayArray.Clear();
 
         // Layout: key count, ghost type, then per key raceTime, animType, animTime, x, y, z.
         // LoadGhost reads in exactly this order, so both must change together.
-        daBinaryWriter.Write(GhostRecordArray.Count);
+        writer.Write(GhostRecordArray.Count);
         m_CurrentGhostType = PlayerManagerScript.GetInstance().GetCurrentPlayer();
-        daBinaryWriter.Write(m_CurrentGhostType);
+        writer.Write(m_CurrentGhostType);
         for(int i=0;i<GhostRecordArray.Count;i++)
         {
             GhostKey key = (GhostKey)GhostRecordArray[i];
             GhostReplayArray.Add(key);
-            daBinaryWriter.Write(key.m_raceTime);
-            daBinaryWriter.Write(key.m_animType);
-            daBinaryWriter.Write(key.m_animTime);
-            daBinaryWriter.Write(key.m_posx);
-            daBinaryWriter.Write(key.m_posy);
-            daBinaryWriter.Write(key.m_posz);
+            writer.Write(key.m_raceTime);
+            writer.Write(key.m_animType);
+            writer.Write(key.m_animTime);
+            writer.Write(key.m_posx);
+            writer.Write(key.m_posy);
+            writer.Write(key.m_posz);
         }
         m_bHasGhostRecord = true;
-        daBinaryWriter.Close();
+        writer.Close();
     }
 
     /// <summary>
@@ -240,24 +240,24 @@ public class GhostManagerScript
     {
         if (File.Exists(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat"))
         {
-            FileStream daFileStream = File.Open(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat",
-                                                FileMode.Open);
-            using BinaryReader daBinaryReader = new BinaryReader(daFileStream);  // closed too when a read throws
+            FileStream fileStream = File.Open(Application.persistentDataPath + "/" + Application.loadedLevelName + ".dat",
+                                              FileMode.Open);
+            using BinaryReader reader = new BinaryReader(fileStream);  // closed too when a read throws
             try
             {
-                int nNbKeys = daBinaryReader.ReadInt32();
+                int nNbKeys = reader.ReadInt32();
                 // Sets the model to show; ActivateGhostModel applies it on the next GhostReset.
-                m_CurrentGhostType = daBinaryReader.ReadInt32();
+                m_CurrentGhostType = reader.ReadInt32();
 
                 for (int i = 0; i < nNbKeys; i++)
                 {
                     GhostKey key = new GhostKey();
-                    key.m_raceTime = daBinaryReader.ReadSingle();
-                    key.m_animType = daBinaryReader.ReadInt32();
-                    key.m_animTime = daBinaryReader.ReadSingle();
-                    key.m_posx = daBinaryReader.ReadSingle();
-                    key.m_posy = daBinaryReader.ReadSingle();
-                    key.m_posz = daBinaryReader.ReadSingle();
+                    key.m_raceTime = reader.ReadSingle();
+                    key.m_animType = reader.ReadInt32();
+                    key.m_animTime = reader.ReadSingle();
+                    key.m_posx = reader.ReadSingle();
+                    key.m_posy = reader.ReadSingle();
+                    key.m_posz = reader.ReadSingle();
                     GhostReplayArray.Add(key);
                 }
             }
@@ -268,7 +268,7 @@ public class GhostManagerScript
                 return false;
             }
 
-            daBinaryReader.Close();
+            reader.Close();
             return true;
         }
         return false;

@@ -11,11 +11,11 @@ public class GhostScript : MonoBehaviour
     void Start()
 	{
         SkierGhost = transform.Find("male_player_ghost").gameObject;
-        GhostMgr = (GhostManagerScript)GhostManagerScript.GetInstance();
-        Vector3 startPos = transform.position;
+        GhostMgr = GhostManagerScript.GetInstance();
+        Vector3 position = transform.position;
         // z = 10 is the spot used to park the ghost out of play while it has nothing to show.
-        startPos.z = 10f;
-        transform.position = startPos;
+        position.z = 10f;
+        transform.position = position;
         scr = PlayerManagerScript.GetInstance().GetScript();
     }
 	
@@ -25,9 +25,9 @@ public class GhostScript : MonoBehaviour
         // Shown only with a stored run and while the player is starting or playing.
         if (GhostMgr.HasGhostRecord() == false || (scr.GetState() != eSkierState.ePlay && scr.GetState()!=eSkierState.eStart ))
         {
-            Vector3 hidePos = transform.position;
-            hidePos.z = 10f;
-            transform.position = hidePos;
+            Vector3 position = transform.position;
+            position.z = 10f;
+            transform.position = position;
             GhostActive = false;
             return;
         }
@@ -45,10 +45,10 @@ public class GhostScript : MonoBehaviour
             // to 0.2 at 10 units and beyond.
             float fDist = 0.1f * Vector3.Distance(transform.position, scr.GetPosition());
 
-            float a = Mathf.Lerp(0f, 0.2f, fDist);
-            Color daCol = SkierGhost.GetComponent<Renderer>().material.color;
-            daCol.a = a;
-            SkierGhost.GetComponent<Renderer>().material.color = daCol;
+            float alpha = Mathf.Lerp(0f, 0.2f, fDist);
+            Color color = SkierGhost.GetComponent<Renderer>().material.color;
+            color.a = alpha;
+            SkierGhost.GetComponent<Renderer>().material.color = color;
 
             string anim = GhostMgr.GetGhostAnim();
             GetComponent<Animation>().Play(anim);
@@ -61,9 +61,9 @@ public class GhostScript : MonoBehaviour
         else
             if (GhostActive)
             {
-                Vector3 endPos = transform.position;
-                endPos.z = 10f;
-                transform.position = endPos;
+                Vector3 position = transform.position;
+                position.z = 10f;
+                transform.position = position;
                 GhostActive = false;
             }
     }

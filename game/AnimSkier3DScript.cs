@@ -77,35 +77,35 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				break;
 			case eSkierState.eContinue:
 			{
-				var skier_angle = scr.GetAngle();
+				var angle = scr.GetAngle();
 
 				// Maps the angle onto clip time: 45 degrees gives 1.0 s and 90 gives 2.0 s.
 				// Negative angles are mirrored onto the left clip below.
-				var _angle = 2.0f * (skier_angle / 90.0f);
+				var clipTime = 2.0f * (angle / 90.0f);
 				int i;
 				// Fills the whole buffer with the current angle so that averaging, once play
 				// begins, starts from this pose.
 				for (i = AnglesSample.Length - 1; i >= 0; i--)
 				{
-					AnglesSample[i] = skier_angle;
+					AnglesSample[i] = angle;
 				}
 
-				if (skier_angle > 0)
+				if (angle > 0)
 				{
 					AnimType = 2;
 					GetComponent<Animation>().Play("turnright");
 
-					GetComponent<Animation>()["turnright"].time = _angle;
+					GetComponent<Animation>()["turnright"].time = clipTime;
 					GetComponent<Animation>()["turnright"].speed = 0;
 					GetComponent<Animation>().Sample();
 				}
 				else
 				{
-					_angle = -_angle;
+					clipTime = -clipTime;
 					AnimType = 1;
 					GetComponent<Animation>().Play("turnleft");
 
-					GetComponent<Animation>()["turnleft"].time = _angle;
+					GetComponent<Animation>()["turnleft"].time = clipTime;
 					GetComponent<Animation>()["turnleft"].speed = 0;
 					GetComponent<Animation>().Sample();
 				}
@@ -144,7 +144,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				// Example: GetSpeed 100 gives speed 1, so with accAngle 6 the emission is 15 * 1 *
 				// 36 = 540.
 				var speed = scr.GetSpeed() * 0.01f;
-				var speed2 = speed * speed;
+				var speedSquared = speed * speed;
 
 				if (scr.IsJumping())
 				{
@@ -153,19 +153,19 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				}
 				else if (accAngle > 0)
 				{
-					SnowPSRight.emissionRate = 15 * speed2 * accAngle * accAngle;
+					SnowPSRight.emissionRate = 15 * speedSquared * accAngle * accAngle;
 					SnowPSLeft.emissionRate = 0;
 				}
 				else
 				{
 					SnowPSRight.emissionRate = 0;        
-					SnowPSLeft.emissionRate = 15 * speed2 * accAngle * accAngle;
+					SnowPSLeft.emissionRate = 15 * speedSquared * accAngle * accAngle;
 				}
 
 				// The pose uses the average of the six samples; the spray above uses the raw
 				// change.
 				angle = totalAngle / AnglesSample.Length;
-				var _angle = 2.0f * (angle / 90.0f);
+				var clipTime = 2.0f * (angle / 90.0f);
 
 				if (angle > 0)
 				{
@@ -174,7 +174,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 						AnimType = 6;
 						GetComponent<Animation>().Play("jumpright");
 
-						GetComponent<Animation>()["jumpright"].time = _angle;
+						GetComponent<Animation>()["jumpright"].time = clipTime;
 						GetComponent<Animation>()["jumpright"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -183,7 +183,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 						AnimType = 4;
 						GetComponent<Animation>().Play("schussright");
 
-						GetComponent<Animation>()["schussright"].time = _angle;
+						GetComponent<Animation>()["schussright"].time = clipTime;
 						GetComponent<Animation>()["schussright"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -192,7 +192,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 						AnimType = 2;
 						GetComponent<Animation>().Play("turnright");
 
-						GetComponent<Animation>()["turnright"].time = _angle;
+						GetComponent<Animation>()["turnright"].time = clipTime;
 						GetComponent<Animation>()["turnright"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -200,14 +200,14 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				else
 				{
 					// Left clips are posed with a positive time, so the negative angle is flipped.
-					_angle = -_angle;
+					clipTime = -clipTime;
 
 					if (scr.IsJumping())
 					{
 						AnimType = 5;
 						GetComponent<Animation>().Play("jumpleft");
 
-						GetComponent<Animation>()["jumpleft"].time = _angle;
+						GetComponent<Animation>()["jumpleft"].time = clipTime;
 						GetComponent<Animation>()["jumpleft"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -216,7 +216,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 						AnimType = 3;
 						GetComponent<Animation>().Play("schussleft");
 
-						GetComponent<Animation>()["schussleft"].time = _angle;
+						GetComponent<Animation>()["schussleft"].time = clipTime;
 						GetComponent<Animation>()["schussleft"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -225,7 +225,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 						AnimType = 1;
 						GetComponent<Animation>().Play("turnleft");
 
-						GetComponent<Animation>()["turnleft"].time = _angle;
+						GetComponent<Animation>()["turnleft"].time = clipTime;
 						GetComponent<Animation>()["turnleft"].speed = 0;
 						GetComponent<Animation>().Sample();
 					}
@@ -234,7 +234,7 @@ public class AnimSkier3DScript : UnityEngine.MonoBehaviour {
 				// Ghost keys are recorded only in ePlay, not in eSuccess or eMiss. The key stores
 				// the non-negative clip time, and AnimType tells which clip it belongs to.
 				if (scr.GetState() == eSkierState.ePlay)
-					GhostMgr.AddKey(raceTime, _angle, pos, AnimType);
+					GhostMgr.AddKey(raceTime, clipTime, pos, AnimType);
 				break;
 			}
 

@@ -76,14 +76,14 @@ public class AnimSkierScript : UnityEngine.MonoBehaviour {
 			// Example: 9 sprites and maxAngle 40 give 10 degrees per frame. An angle of 25 floors
 			// to 2, giving index 4 + 2 = 6, and -25 floors to -3, giving index 1. The clamp keeps
 			// the index within 0..8. ShussSprites needs at least as many frames as SkierSprites.
-			var anglePtTailleImg = maxAngle / ((SkierSprites.Length - 1) * 0.5f);
+			var anglePerSprite = maxAngle / ((SkierSprites.Length - 1) * 0.5f);
 
-			var ind = (int)((SkierSprites.Length - 1) * 0.5f + Mathf.Floor(Mathf.Clamp(angle / anglePtTailleImg, -(SkierSprites.Length - 1) * 0.5f, (SkierSprites.Length - 1) * 0.5f)));
+			var index = (int)((SkierSprites.Length - 1) * 0.5f + Mathf.Floor(Mathf.Clamp(angle / anglePerSprite, -(SkierSprites.Length - 1) * 0.5f, (SkierSprites.Length - 1) * 0.5f)));
 
 			if (scr.IsShussing())
-				gameObject.GetComponent<Renderer>().material.mainTexture = ShussSprites[ind];
+				gameObject.GetComponent<Renderer>().material.mainTexture = ShussSprites[index];
 			else
-				gameObject.GetComponent<Renderer>().material.mainTexture = SkierSprites[ind];
+				gameObject.GetComponent<Renderer>().material.mainTexture = SkierSprites[index];
 		}
 
 		else if (scr.GetState() == eSkierState.eStart)

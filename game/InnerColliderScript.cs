@@ -42,7 +42,7 @@ public class InnerColliderScript : MonoBehaviour
 	{
 		// Raycasting only happens while collision tests are enabled and the skier is playing, and
 		// is skipped when the object has no BoxCollider.
-		if (!(coll == null) && bPerformCollisionTest && scr.IsPlaying())
+		if (coll != null && bPerformCollisionTest && scr.IsPlaying())
 		{
 			RaycastHit hitInfo = default(RaycastHit);
 			ControlSkierSCript.NbRayTrace++;

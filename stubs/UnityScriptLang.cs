@@ -3,9 +3,5 @@ namespace UnityScript.Lang
 {
 	public class Array : System.Collections.Generic.List<object>
 	{
-		public Array() { }
-		public Array(params object[] items) : base(items) { }
-		public int length => Count;
-		public void Push(object item) => Add(item);
 	}
 }

@@ -128,7 +128,7 @@ public class SkillsManagerScript
 						result = 15f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
@@ -145,7 +145,7 @@ public class SkillsManagerScript
 						result = 16f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
@@ -162,7 +162,7 @@ public class SkillsManagerScript
 						result = 17f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
@@ -179,7 +179,7 @@ public class SkillsManagerScript
 						result = 18f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
@@ -196,7 +196,7 @@ public class SkillsManagerScript
 						result = 19f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
@@ -213,12 +213,12 @@ public class SkillsManagerScript
 						result = 20f;
 						break;
 					default:
-						result = default(float);
+						result = 0f;
 						break;
 				}
 				break;
 			default:
-				result = default(float);
+				result = 0f;
 				break;
 		}
 		return result;
